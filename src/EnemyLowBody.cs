@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class EnemyLowBody : MonoBehaviour {
+
+    AILerp temp;
+    private Animator m_Anim;
+    public AudioClip FootSound;
+    public GameObject obj;
+    float nowTime = 0;
+    float footjudge = 0;
+    float timeTrigger = 0.3f;
+    // Use this for initialization
+    void Start () {
+        m_Anim = GetComponent<Animator>();
+
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        nowTime += Time.deltaTime;
+        // AILerp speed drives the leg animation. Above 1, a footstep plays at most every 0.3 s.
+        temp = obj.GetComponent<AILerp>();
+        m_Anim.SetFloat("Speed", temp.speed);
+        if(temp.speed > 1 && nowTime > timeTrigger)
+        {
+            GetComponent<AudioSource>().PlayOneShot(FootSound);
+            nowTime = 0;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class nowLoadingText : MonoBehaviour {
+
+    private float nowTime = 0;
+    private string period = string.Empty;
+    public Text LoadingText;
+    private int temp = 0;
+	
+	// Update is called once per frame
+	void Update () {
+        nowTime += Time.deltaTime;
+        // Adds one dot per second: ".", "..", "...", then "" and repeat. temp reaches 3 on the
+        // third dot, then wraps.
+        if (nowTime > 1)
+        {
+            period = period + ".";
+            if (temp == 3)
+            {
+                period = string.Empty;
+                temp = -1;
+            }
+            nowTime = 0;
+            LoadingText.text = "nowLoading" + period;
+            temp += 1;
+        }
+	}
+}
