@@ -91,7 +91,7 @@ namespace Host
 			Button button = target.GetComponent<Button>();
 			if (button != null && !button.interactable) return objectName + " is not interactable";
 			bool called = false;
-			foreach (Component c in target.GetComponents().OfType<MonoBehaviour>())
+			foreach (Component c in target.GetComponents().Where(c => c is MonoBehaviour).Concat(button?.onClick ?? new List<Component>()))
 			{
 				MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (m == null) continue;

@@ -195,8 +195,9 @@ public static class PhotonNetwork
 	internal static void ReceiveMessages()
 	{
 		if (client == null) return;
+		int pending = client.Pending;
 		if (pingSent < 0) { pingSent = Time.time; client.Ping(pingSent); }
-		for (int n = client.Pending; n > 0 && isMessageQueueRunning && client != null; n--) Handle(client.Next());
+		for (int n = pending; n > 0 && isMessageQueueRunning && client != null; n--) Handle(client.Next());
 	}
 
 	static void Handle(object[] m)

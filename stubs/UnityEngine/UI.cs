@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI: the widgets the scripts read and write. The host raises their
 // events (a click, a dropdown pick, the end of an edit) as the Inspector's wiring would.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
@@ -12,7 +13,12 @@ namespace UnityEngine.UI
 
 	public class Image : Behaviour { public Color color = Color.white; }
 
-	public class Button : Behaviour { public bool interactable = true; }
+	public class Button : Behaviour
+	{
+		public bool interactable = true;
+		/// <summary>The Inspector's On Click wiring: components on other objects that the click reaches.</summary>
+		public List<Component> onClick = new List<Component>();
+	}
 
 	public class Toggle : Behaviour { public bool isOn; }
 
