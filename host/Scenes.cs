@@ -142,6 +142,15 @@ namespace Host
 				setItem.ItemName = item;
 			}
 			Add<UnityAdsManeger>(Btn("UnityAdsButton", canvas));
+
+			GameObject quick = Obj("StartPhoton");
+			StartPhoton start = Add<StartPhoton>(quick);
+			View(quick);
+			start.ConnectingVersion = "1.0";
+			start.StageName = "Start";
+			start.LoadingPanel = Ui("LoadingPanel", canvas, false);
+			Label("Loading", start.LoadingPanel, "nowLoading");
+			Add<Toggle>(Ui("OnlineToggle", canvas));
 		}
 	}
 }

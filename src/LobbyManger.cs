@@ -161,6 +161,8 @@ public class LobbyManger : Photon.MonoBehaviour {
 			MyTeam = "TeamA";
 			MyLobbyPlayerScript.MyTeam = MyTeam;
 		}
+		// The match reads the team from LobbyPlayer.GetMyTeam, so it follows the change.
+		global::LobbyPlayer.OriginalMyTeam = MyTeam;
 		//全員のメンバーリストリロード
 		photonView.RPC("ChangeTeamRPC",PhotonTargets.All);
 		

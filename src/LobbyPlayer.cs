@@ -15,7 +15,7 @@ public class LobbyPlayer: Photon.MonoBehaviour {
         // LobbyManger finds its own object by this name.
         name = PlayerName;
         if(photonView.isMine){
-			// Set once in Start. Later team changes in the lobby do not update it.
+			// Set in Start; LobbyManger.ChangeTeam updates it when the player changes team.
 			OriginalMyTeam = MyTeam;
         }
     }

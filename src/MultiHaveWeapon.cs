@@ -34,7 +34,8 @@ public class MultiHaveWeapon : Photon.MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		MultiPlayerScript=Player.GetComponent<MultiPlayer>();
-		SetMainWeapon();
+		// Only the owner's copy has the weapon types set, so only it sends the first weapon.
+		if(photonView.isMine) SetMainWeapon();
 
 	}
 	public void SetMainWeapon(){

@@ -79,10 +79,10 @@ namespace UnityEngine
 		static IEnumerable<FieldInfo> CopiedFields(Type t)
 		{
 			Assembly stubs = typeof(Engine).Assembly;
+			if (typeof(Behaviour).IsAssignableFrom(t)) yield return typeof(Behaviour).GetField("enabled");
 			for (; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (t.Assembly == stubs || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
-			yield return typeof(Behaviour).GetField("enabled");
 		}
 
 		static object Remap(object value, Dictionary<Object, Object> map)
