@@ -61,6 +61,7 @@ namespace Host
 		static GameObject Stage(string name, System.Action<GameObject> extra = null)
 		{
 			return Prefab(name, go => {
+				Add<Text>(go).text = "[" + name + " ground]";
 				for (int i = 0; i < 8; i++)
 				{
 					Obj("A (" + i + ")", go).transform.localPosition = new Vector3(-3, 0.05f * i, 0);
@@ -311,6 +312,11 @@ namespace Host
 			GameObject managerObj = Obj("SinglePhotonManager");
 			Add<SinglePhotonManager>(managerObj).connectingVersion = "1.0";
 			View(managerObj);
+			GameObject battleObj = Obj("SingleDeathM");
+			SinglePhotonManager battle = Add<SinglePhotonManager>(battleObj);
+			View(battleObj);
+			battle.GameRule = "DeathM";
+			battle.StageName = "StoneSquare";
 		}
 	}
 }

@@ -10,10 +10,11 @@ public class SinglePhotonManager : Photon.MonoBehaviour
 {
 
     //ルームの入室設定を変更できるようにパブリックに宣言
-    public int PlayerCount;
-    public string GameRule;
-    public string StageName;
-    public int HowGame;
+    // The defaults make a ZombieS room on LostHospital for 8; a scene object may set others.
+    public int PlayerCount = 8;
+    public string GameRule = "ZombieS";
+    public string StageName = "LostHospital";
+    public int HowGame = 3;
     private string roomNameStr;
 
     //バージョン
@@ -25,10 +26,6 @@ public class SinglePhotonManager : Photon.MonoBehaviour
         // Offline mode has to be on before CreateRoom so the room is made locally without a
         // server.
         PhotonNetwork.offlineMode = true;
-        PlayerCount = 8;
-        HowGame = 3;
-        GameRule = "ZombieS";
-        StageName = "LostHospital";
         AdmobBottom.HideAd();
     }
 

@@ -12,11 +12,12 @@ namespace Tests
 			p.Do("load MultiScene", "click PhotonManager SelectJapan", "wait 0.2");
 		}
 
-		/// <summary>Device 1 (Alice) makes room " Fun"; device 2 (Bob) joins it from the list.</summary>
-		public static Play Room()
+		/// <summary>Device 1 (Alice) makes room " Fun" with these settings; device 2 (Bob) joins it from the list.</summary>
+		public static Play Room(params string[] settings)
 		{
 			var p = new Play();
 			Connect(p, 1, "Alice");
+			p.Do(settings);
 			p.Do("type RoomNameField Fun", "click PhotonManager CreateRoom", "wait 0.5");
 			Connect(p, 2, "Bob");
 			p.Do("click RoomButton(Clone) Clicked", "wait 0.5");
