@@ -263,7 +263,7 @@ namespace Host
 
 			MultiWeaponImage images = Add<MultiWeaponImage>(Ui("WeaponImage", gameUI));
 			foreach (var f in typeof(MultiWeaponImage).GetFields())
-				if (f.FieldType == typeof(GameObject) && f.Name != "Player")
+				if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Image"))
 					f.SetValue(images, Icon(f.Name, f.Name.Replace("Image", "") + " icon"));
 
 			GameObject camera = Obj("PlayerCamera");

@@ -37,7 +37,7 @@ public class MultiResult : Photon.MonoBehaviour {
 		PlayerNum = i;
 		i = 0;
 		while (i < PlayerNum) {
-			// Picks the current highest kill count. Its score is zeroed below so the next pass
+			// Picks the current highest kill count. Its score is set to -1 below so the next pass
 			// finds the next-highest, which gives a descending order. Ties go to the lowest index.
 			key = getGCMkey(KillScore);
             GameObject newObj = (GameObject)Instantiate (RankInUser);
@@ -64,9 +64,9 @@ public class MultiResult : Photon.MonoBehaviour {
 				newObj.GetComponent<Image>().color = Color.red;
 			}
             newObj.transform.SetParent (RankingContent.transform, false);
-			// Zeroing the score only affects later max searches. The kill text has already been
-			// written above.
-			KillScore[key] = 0;
+			// Below any real score, so later max searches pass over a player already ranked. The
+			// kill text has already been written above.
+			KillScore[key] = -1;
 			i++;
 		}
 		Invoke ("SetLobby", 7.0f);

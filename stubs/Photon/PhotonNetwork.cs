@@ -184,7 +184,11 @@ public static class PhotonNetwork
 		return table == null ? new Dictionary<string, object>() : table.ToDictionary(p => p.Key.ToString(), p => p.Value);
 	}
 
-	internal static void SceneLoading() { nextSceneViewId = 0; }
+	internal static void SceneLoading()
+	{
+		nextSceneViewId = 0;
+		foreach (var v in views.Where(v => !v.Value).ToArray()) views.Remove(v.Key);
+	}
 	internal static int NextSceneViewId() { return ++nextSceneViewId; }
 	internal static void SceneLoaded()
 	{
@@ -226,9 +230,12 @@ public static class PhotonNetwork
 				GameObject prefab = (GameObject)Resources.Load((string)m[1]);
 				Spawn(prefab, new Vector3((float)m[2], (float)m[3], (float)m[4]), (float)m[6], (int[])m[7], (int)m[5]);
 				break;
-			case "destroy": if (views.TryGetValue((int)m[1], out PhotonView gone)) Object.Destroy(gone.gameObject); break;
-			case "rpc": if (views.TryGetValue((int)m[1], out PhotonView target)) target.Execute((string)m[2], (object[])m[3]); break;
-			case "ser": if (views.TryGetValue((int)m[1], out PhotonView seen)) seen.Read((object[])m[2]); break;
+			case "destroy": if (views.TryGetValue((int)m[1], out PhotonView gone) && gone) Object.Destroy(gone.gameObject); break;
+			case "rpc":
+				if (views.TryGetValue((int)m[1], out PhotonView target) && target) target.Execute((string)m[2], (object[])m[3]);
+				else Debug.LogWarning("Received RPC \"" + m[2] + "\" for viewID " + m[1] + " but this PhotonView does not exist!");
+				break;
+			case "ser": if (views.TryGetValue((int)m[1], out PhotonView seen) && seen) seen.Read((object[])m[2]); break;
 		}
 	}
 

@@ -30,11 +30,14 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
+		// Sent before it runs here, so RPCs that it sends in turn reach the others after it.
 		bool master = PhotonNetwork.isMasterClient;
+		if (!PhotonNetwork.offlineMode && PhotonNetwork.client != null)
+		{
+			if (target != PhotonTargets.MasterClient) PhotonNetwork.client.Rpc(viewID, methodName, parameters, 0);
+			else if (!master) PhotonNetwork.client.Rpc(viewID, methodName, parameters, 1);
+		}
 		if (target == PhotonTargets.All || (target == PhotonTargets.MasterClient && master)) Execute(methodName, parameters);
-		if (PhotonNetwork.offlineMode || PhotonNetwork.client == null) return;
-		if (target != PhotonTargets.MasterClient) PhotonNetwork.client.Rpc(viewID, methodName, parameters, 0);
-		else if (!master) PhotonNetwork.client.Rpc(viewID, methodName, parameters, 1);
 	}
 
 	internal void Execute(string methodName, object[] parameters)
