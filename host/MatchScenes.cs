@@ -275,6 +275,7 @@ namespace Host
 			DeadCamera deadCamera = Add<DeadCamera>(deadCameraObj);
 			deadCamera.offset = new Vector3(0, 0, -10);
 			GameObject spectator = Obj("MultiDeadCamera", data.DeadUI);
+			spectator.tag = "MainCamera";
 			MultiDeadCamera multiDead = Add<MultiDeadCamera>(spectator);
 			multiDead.GameMain = mainObj;
 			multiDead.offset = new Vector3(0, 0, -10);

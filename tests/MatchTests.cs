@@ -4,14 +4,14 @@ namespace Tests
 {
 	public class MatchTests
 	{
-		public static void Pick(Play p, int device, string main = "AK47")
+		internal static void Pick(Play p, int device, string main = "AK47")
 		{
 			p.Do("device " + device, "click WeaponSelect " + main + "Button", "click WeaponSelect GlockButton",
 				"click WeaponSelect NifeButton", "click WeaponSelect GranadeButton");
 		}
 
 		/// <summary>Alice (TeamA) and Bob (TeamB) in a started match, weapons picked, controls on.</summary>
-		public static Play Match(params string[] settings)
+		internal static Play Match(params string[] settings)
 		{
 			Play p = OnlineTests.Room(settings);
 			p.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5");
@@ -22,7 +22,7 @@ namespace Tests
 		}
 
 		/// <summary>Alice turns to face Bob and fires until he falls.</summary>
-		public static void AliceKillsBob(Play p)
+		internal static void AliceKillsBob(Play p)
 		{
 			p.Do("device 1", "hold RotateRight", "wait 0.6", "release RotateRight", "hold Attack", "wait 1.5", "release Attack", "wait 0.2");
 		}
@@ -82,6 +82,181 @@ namespace Tests
 			Assert.Contains("button ChangeTarget", bob);
 			Assert.Contains("slider RoundSlider", bob);
 			Assert.Contains("[2] ad banner Top shown", p.Log);
+			p.NoException();
+		}
+	
+		[Fact]
+		public void G3_Controls_MoveFireCycleReload()
+		{
+			var p = new Play();
+			p.Do("device 1", "load SingleScene", "click SinglePhotonManager CreateRoom", "wait 0.2");
+			Pick(p, 1);
+			p.Do("wait 0.8", "axis Horizontal 1", "axis Vertical 1", "wait 0.5", "axis Horizontal 0", "axis Vertical 0", "hold RotateLeft", "wait 0.2", "release RotateLeft");
+			string moved = p.Do("show");
+			Assert.Matches("tagged TeamA Player\\(Clone\\) at \\(-0\\.[0-9]+, [2-3]\\.[0-9]+\\) angle 30", moved);
+			Assert.Contains("sound Foot", p.Log);
+			string fired = p.Do("hold Attack", "wait 4.5", "release Attack", "show");
+			Assert.Contains("text BulletsLabel: Bullets:0", fired);
+			Assert.Equal(30, Play.Count(fired, "sound AK47"));
+			Assert.Contains("sound Jam", fired);
+			Assert.Contains("text BulletsLabel: Bullets:14", p.Do("tap ChangeWeapon", "wait 0.1", "show"));
+			Assert.Contains("text Glock(Clone): [Glock held]", p.Do("show"));
+			Assert.Contains("text NifeImage(Clone): Nife icon", p.Do("tap ChangeWeapon", "wait 0.1", "show"));
+			Assert.Contains("text GranedeImage(Clone): Granede icon", p.Do("tap ChangeWeapon", "wait 0.1", "show"));
+			Assert.Contains("text AK47Image(Clone): AK47 icon", p.Do("tap ChangeWeapon", "wait 0.1", "show"));
+			Assert.Contains("slider ReloadSlider(Clone)", p.Do("tap Reload", "wait 0.1", "show"));
+			string refilled = p.Do("tap Reload", "wait 1.5", "show");
+			Assert.Contains("text BulletsLabel: Bullets:30", refilled);
+			Assert.Equal(1, Play.Count(p.Log, "sound ReloadFirst"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void G5_TeamsAndPoints_LastTeamStandingScores()
+		{
+			Play p = Match("pick GameRule 2", "pick HowGame 1");
+			AliceKillsBob(p);
+			foreach (int device in new[] { 1, 2 })
+			{
+				string screen = p.Do("device " + device, "show");
+				Assert.Contains("text TeamAPoint: 1", screen);
+				Assert.Contains("text A0: [A alive]", screen);
+				Assert.DoesNotContain("text B0", screen);
+				Assert.Contains("slider RoundSlider", screen);
+			}
+			p.Do("wait 16");
+			Assert.Contains("text B0: [B alive]", p.Do("show"));
+			p.NoException();
+		}
+
+		static int Seconds(string screen)
+		{
+			string[] mmss = screen.Split("TimerLabel: ")[1].Substring(0, 5).Split(':');
+			return int.Parse(mmss[0]) * 60 + int.Parse(mmss[1]);
+		}
+
+		[Fact]
+		public void G6_Timer_CountsDownToTimeUp()
+		{
+			Play p = Match("pick GameRule 1", "pick HowGame 0");
+			p.Do("wait 10");
+			string alice = p.Do("device 1", "show"), bob = p.Do("device 2", "show");
+			Assert.Contains("text TimerLabel: 00:5", alice);
+			Assert.InRange(Seconds(alice) - Seconds(bob), -1, 1);
+			AliceKillsBob(p);
+			p.Do("wait 50");
+			string end = p.Do("show");
+			Assert.Contains("text TimerLabel: 00:00", end);
+			Assert.Contains("text TeamAWinLabel: TeamA Win", end);
+			Assert.Contains("scene MultiResult", p.Do("wait 7", "show"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void G7_RoundEnd_ResetsThenEndsAtThePointGoal()
+		{
+			Play p = Match("pick GameRule 2", "pick HowGame 1");
+			AliceKillsBob(p);
+			Assert.Contains("text TeamAWinLabel: TeamA Win", p.Do("show"));
+			p.Do("wait 7");
+			string reset = p.Do("show");
+			Assert.Contains("PlayerB(Clone) at (3.00", reset);
+			Assert.Contains("text B0: [B alive]", reset);
+			Assert.DoesNotContain("TeamAWinLabel", reset);
+			int shown = Play.Count(p.Log, "\\[2\\] ad interstitial shown");
+			AliceKillsBob(p);
+			p.Do("wait 7");
+			Assert.Contains("scene MultiResult", p.Do("show"));
+			Assert.Contains("scene MultiResult", p.Do("device 2", "show"));
+			Assert.Equal(shown + 1, Play.Count(p.Log, "\\[2\\] ad interstitial shown"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void G8_Spectating_DeadCameraStepsToATeammate()
+		{
+			Play p = OnlineTests.Room("pick GameRule 1");
+			OnlineTests.Connect(p, 3, "Carol");
+			p.Do("click RoomButton(Clone) Clicked", "wait 4.5", "device 1", "click StartButton CountReady", "wait 3.5");
+			Pick(p, 1);
+			Pick(p, 2);
+			Pick(p, 3);
+			p.Do("wait 1.2", "axis Horizontal -1", "axis Vertical 1", "wait 0.5", "axis Horizontal 0", "axis Vertical 0");
+			p.Do("device 2", "hold RotateLeft", "wait 0.6", "release RotateLeft", "hold Attack", "wait 1.5", "release Attack", "wait 0.2");
+			string dead = p.Do("device 1", "show");
+			Assert.Contains("button ChangeTarget", dead);
+			Assert.Contains("tagged MainCamera DeadCamera at (0.00, 0.00)", dead);
+			p.Do("click ChangeTarget ChangeTarget", "click ChangeTarget ChangeTarget", "wait 3");
+			Assert.Matches("DeadCamera at \\(-[2-5]\\.[0-9]+, [1-3]\\.", p.Do("show"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void G9_Result_RankingRewardAndBackToLobby()
+		{
+			Play p = Match("pick GameRule 2", "pick HowGame 0");
+			AliceKillsBob(p);
+			p.Do("wait 7");
+			foreach (int device in new[] { 1, 2 })
+			{
+				string rows = p.Do("device " + device, "show").Replace("\r", "");
+				Assert.Contains("text Rank: 1\ntext UserName: Alice\ntext KillNum: 1\ntext DeadNum: 0", rows);
+				Assert.Contains("text Rank: 2\ntext UserName: Bob\ntext KillNum: 0\ntext DeadNum: 1", rows);
+			}
+			p.Do("wait 7.5");
+			Assert.Contains("scene Lobby", p.Do("show"));
+			Assert.Contains("scene Lobby", p.Do("device 1", "show"));
+			p.Do("click LobbyManger LeaveRoomButton", "wait 0.2", "click PhotonManager backMenu", "wait 0.2");
+			string menu = p.Do("show");
+			Assert.Contains("text LvLabel: 2", menu);
+			Assert.Contains("slider ExperienceBar: 0.29", menu);
+			p.NoException();
+		}
+
+		[Fact]
+		public void G10_Bots_FillTheTeamsWalkAndFire()
+		{
+			var p = new Play();
+			p.Do("device 1", "load SingleScene", "click SingleDeathM CreateRoom", "wait 0.2");
+			Pick(p, 1);
+			string start = p.Do("wait 0.1", "show");
+			Assert.Equal(4, Play.Count(start, "tagged TeamA BotA"));
+			Assert.Equal(3, Play.Count(start, "tagged TeamB BotB"));
+			p.Do("wait 5");
+			Assert.NotEqual(start.Split("BotA(Clone) at ")[1].Split(' ')[0], p.Do("show").Split("BotA(Clone) at ")[1].Split(' ')[0]);
+			p.Do("wait 7");
+			Assert.Contains("sound AK47", p.Log);
+			Assert.Contains("sound Reload", p.Log);
+			p.NoException();
+		}
+
+		[Fact]
+		public void S1_Solo_OfflineZombieRoom()
+		{
+			var p = new Play();
+			p.Do("device 1", "load SingleScene", "click SinglePhotonManager CreateRoom", "wait 0.2");
+			string screen = p.Do("show");
+			Assert.Contains("scene multiMain", screen);
+			Assert.Contains("[LostHospital0 ground]", screen);
+			Pick(p, 1, "UMP");
+			Assert.Contains("tagged TeamA Player(Clone)", p.Do("wait 0.2", "show"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void S2_QuickStart_OfflineOrSharedRoom()
+		{
+			var p = new Play();
+			p.Do("device 1", "type NameField Alice", "click NameField SaveName", "toggle OnlineToggle on", "click StartPhoton StartGame", "wait 0.2");
+			Assert.Contains("[LobbyStage ground]", p.Do("show"));
+			p.Do("load Menu", "click StartPhoton StartGame", "wait 0.5");
+			Assert.Contains("scene multiMain", p.Do("show"));
+			p.Do("device 2", "type NameField Bob", "click NameField SaveName", "click StartPhoton StartGame", "wait 0.5");
+			string bob = p.Do("show");
+			Assert.Contains("scene multiMain", bob);
+			Assert.Contains("tagged LobbyPlayer Alice", bob);
+			p.Do("device 1", "load Menu", "wait 0.2");
+			Assert.DoesNotContain("LobbyPlayer Alice", p.Do("device 2", "show"));
 			p.NoException();
 		}
 	}

@@ -5,7 +5,7 @@ namespace Tests
 	public class OnlineTests
 	{
 		/// <summary>The online menu on a device, connected and in the lobby.</summary>
-		public static void Connect(Play p, int device, string name)
+		internal static void Connect(Play p, int device, string name)
 		{
 			p.Do("device " + device);
 			if (name != null) p.Do("type NameField " + name, "click NameField SaveName");
@@ -13,7 +13,7 @@ namespace Tests
 		}
 
 		/// <summary>Device 1 (Alice) makes room " Fun" with these settings; device 2 (Bob) joins it from the list.</summary>
-		public static Play Room(params string[] settings)
+		internal static Play Room(params string[] settings)
 		{
 			var p = new Play();
 			Connect(p, 1, "Alice");
@@ -160,6 +160,31 @@ namespace Tests
 			Assert.Contains("text Comment(Clone): BobisLeft", p.Do("device 1", "show"));
 			p.Do("wait 15");
 			Assert.DoesNotContain("Comment", p.Do("show"));
+			p.NoException();
+		}
+	
+		[Fact]
+		public void O9_StartTheMatch_MasterOnlyWithBothTeams()
+		{
+			Play p = Room();
+			p.Do("wait 4");
+			Assert.Contains("StartButton is not interactable", p.Do("device 2", "click StartButton CountReady"));
+			p.Do("device 1", "click LobbyManger ChangeTeam", "wait 0.2", "click StartButton CountReady", "wait 0.1");
+			Assert.Contains("text Comment(Clone): Error:LackOfHuman", p.Do("show"));
+			Assert.Contains("text Comment(Clone): Error:LackOfHuman", p.Do("device 2", "show"));
+			p.Do("device 1", "click LobbyManger ChangeTeam", "wait 0.2", "click StartButton CountReady", "wait 0.1");
+			Assert.Contains("text Comment(Clone): 3", p.Do("device 2", "show"));
+			Assert.Contains("text Comment(Clone): 2", p.Do("wait 1", "show"));
+			p.Do("wait 2.5");
+			foreach (int device in new[] { 1, 2 })
+			{
+				Assert.Contains("scene multiMain", p.Do("device " + device, "show"));
+				Assert.Equal(3, Play.Count(p.Log, "\\[" + device + "\\] sound Count"));
+				Assert.Contains("[" + device + "] sound Start", p.Log);
+			}
+			Connect(p, 3, "Carol");
+			p.Do("click RoomButton(Clone) Clicked", "wait 0.5");
+			Assert.Contains("scene multiMain", p.Do("show"));
 			p.NoException();
 		}
 	}
