@@ -249,6 +249,7 @@ namespace Host
 			data.RemainPlayerScript = remain;
 
 			Add<PhotonGameManeger>(Obj("PhotonGameManeger"));
+			Add<AstarPath>(Obj("AstarPath"));
 
 			GameObject pickObj = Ui("WeaponSelect", canvas);
 			MultiZeroReload pick = Add<MultiZeroReload>(pickObj);

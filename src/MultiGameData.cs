@@ -159,7 +159,7 @@ public class MultiGameData : Photon.MonoBehaviour {
 			
 		case "LostHospital":
 			// ZombieScene is read as an int, so the room property must be stored as an int or the
-			// cast throws; values outside 0 to 2 leave Stage null.
+			// cast throws; other values leave Stage null.
 			switch((int)room.customProperties["ZombieScene"]) {
 				case 0:
 					Stage = Instantiate(LostHospital0);
@@ -169,6 +169,11 @@ public class MultiGameData : Photon.MonoBehaviour {
 					break;
 				case 2:
 					Stage = Instantiate(LostHospital2);
+					break;
+				case 99:
+					// The last exit ends the match: the round-end screen runs ResetGame, which ends it
+					// at ZombieScene 99.
+					RemainPlayerScript.ActiveReload();
 					break;
 			}
 			break;

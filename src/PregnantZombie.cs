@@ -109,6 +109,8 @@ public class PregnantZombie : Photon.MonoBehaviour {
 
 		Targets = GameObject.FindGameObjectsWithTag ("TeamA");
 		int i = Targets.Length;
+		// While no TeamA player is in the area (all still picking weapons), it waits.
+		if (i == 0) return;
 		TargetObj = Targets [Random.Range (0, i)];
 	}
 

@@ -1,0 +1,108 @@
+using Xunit;
+
+namespace Tests
+{
+	public class ZombieTests
+	{
+		/// <summary>A solo ZombieS room as S1 starts it, the AK47 picked and the controls on.</summary>
+		static Play Solo()
+		{
+			var p = new Play();
+			p.Do("device 1", "load SingleScene", "click SinglePhotonManager CreateRoom", "wait 0.2");
+			MatchTests.Pick(p, 1);
+			p.Do("wait 0.8");
+			return p;
+		}
+
+		/// <summary>From the spawn point, straight up (+3) or down (-3) by two diagonal moves.</summary>
+		static void Walk(Play p, int dy)
+		{
+			string v = dy > 0 ? "1" : "-1", t = (System.Math.Abs(dy) / 9.0).ToString(System.Globalization.CultureInfo.InvariantCulture);
+			p.Do("axis Vertical " + v, "axis Horizontal 1", "wait " + t, "axis Horizontal -1", "wait " + t, "axis Horizontal 0", "axis Vertical 0");
+		}
+
+		static void Exit(Play p)
+		{
+			MatchTests.Pick(p, 1);
+			p.Do("wait 0.8");
+			Walk(p, -3);
+			p.Do("wait 2.2");
+		}
+
+		[Fact]
+		public void Z1_Spawners_ZombieEvery8sFromTheCurrentLevel()
+		{
+			Play p = Solo();
+			p.Do("wait 7.3");
+			Assert.Matches("tagged Zombie NormalZombie\\(Clone\\) at \\(-?0\\.[0-9]+, 7\\.", p.Do("show"));
+			Walk(p, 3);
+			p.Do("wait 7.3");
+			string screen = p.Do("show");
+			Assert.Equal(2, Play.Count(screen, "tagged Zombie"));
+			Assert.Matches("NormalZombie\\(Clone\\) at \\(-?0\\.[0-9]+, -7\\.", screen);
+			p.NoException();
+		}
+
+		[Fact]
+		public void Z2_Zombies_ComeAtTheTeamAPlayerAndSwing()
+		{
+			Play p = Solo();
+			p.Do("wait 12");
+			string screen = p.Do("show");
+			Assert.Matches("NormalZombie\\(Clone\\) at \\(-[2-3]\\.[0-9]+, -?[0-2]\\.", screen);
+			Assert.Contains("sound Swing", p.Log);
+			Assert.DoesNotContain("text HpLabel: 100", screen);
+			p.NoException();
+		}
+
+		[Fact]
+		public void Z3_ZombieHP_ShotToZeroItGoes()
+		{
+			Play p = Solo();
+			p.Do("wait 7.2", "hold Attack", "wait 3", "release Attack");
+			string screen = p.Do("show");
+			Assert.Contains("text KillLabel(Clone): Kill!", screen);
+			Assert.Contains("tagged DeadBody", screen);
+			Assert.DoesNotContain("tagged Zombie", screen);
+			p.NoException();
+		}
+
+		[Fact]
+		public void Z4_Progress_ZoneWallExitToTheLastArea()
+		{
+			Play p = Solo();
+			Walk(p, 3);
+			string zone = p.Do("wait 2.2", "show");
+			Assert.DoesNotContain("ZombieGimicSlider", zone);
+			p.Do("hold RotateRight", "wait 0.6", "release RotateRight", "hold Attack", "wait 1.5", "release Attack");
+			Assert.DoesNotContain("tagged BrokableObjects Wall", p.Do("show"));
+			Assert.Equal(2, Play.Count(p.Log, "graph rescanned"));
+			Walk(p, -6);
+			p.Do("wait 2.2");
+			Assert.Contains("[LostHospital1 ground]", p.Do("show"));
+			Exit(p);
+			string last = p.Do("show");
+			Assert.Contains("[LostHospital2 ground]", last);
+			Assert.Contains("ZombieGimicSlider", last);
+			Exit(p);
+			Assert.Contains("slider RoundSlider", p.Do("show"));
+			p.Do("wait 14");
+			Assert.Contains("scene MultiResult", p.Do("show"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void Z4_TwoDevices_ExitMovesBothAndKillsCount()
+		{
+			Play p = MatchTests.Match();
+			p.Do("wait 6.5", "device 2", "hold Attack", "wait 3", "release Attack");
+			Assert.Contains("text KillLabel(Clone): Kill!", p.Do("show"));
+			Assert.DoesNotContain("KillLabel", p.Do("device 1", "show"));
+			Walk(p, -3);
+			p.Do("wait 2.5");
+			Assert.Contains("[LostHospital1 ground]", p.Do("show"));
+			Assert.Contains("[LostHospital1 ground]", p.Do("device 2", "show"));
+			p.NoException();
+		}
+	}
+}
