@@ -42,7 +42,7 @@ public class GOD : MonoBehaviour {
 	/// </summary>
 	static int TeamAPointNum = 0;
 	static int TeamBPointNum = 0;
-	int PlayerNum;
+	public int PlayerNum;
 	int i;
 
 	public GameObject FinishUI;
@@ -50,13 +50,13 @@ public class GOD : MonoBehaviour {
 	static int PlayerKillCount;
 	static int PlayerDeadCount;
 
-	string GameMode;
-	int RuleNum = 0;
+	public string GameMode;
+	public int RuleNum = 0;
 
 	string WinTeam;
 	bool TimeJudge = true;
 
-	int StageNum;
+	public int StageNum;
 	GameObject BotA;
 	GameObject BotB;
 	GameObject Stage;
@@ -125,9 +125,8 @@ public class GOD : MonoBehaviour {
 	}
 
 	public void DestroyBOT(){
-		// Only indices below PlayerNum - 1 are searched, so the highest-numbered bot of the full
-		// team is not found here.
-		for(i = 0; i < PlayerNum - 1; i++){
+		// Indices up to PlayerNum - 1, the highest that CreateBot gives the full team.
+		for(i = 0; i < PlayerNum; i++){
 			if(GameObject.Find("BotA" + i)){
 				GameObject DestroyBOT = GameObject.Find("BotA" + i);
 				Destroy(DestroyBOT);

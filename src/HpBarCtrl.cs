@@ -6,7 +6,7 @@ public class HpBarCtrl : MonoBehaviour {
     public float plHP = 100;
     public GameObject Reload;
     public Text HpText;
-    string GameMode;
+    public string GameMode;
     string User;
     public GameObject DeadBody;
     GameObject DeadBodyObj;

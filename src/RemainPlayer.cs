@@ -5,7 +5,7 @@ using UnityEngine;
 /// TeamA and TeamB count the icons shown.
 /// </summary>
 public class RemainPlayer : MonoBehaviour {
-    int PlayerNum;
+    public int PlayerNum;
     public GameObject A0;
     public GameObject A1;
     public GameObject A2;
@@ -27,7 +27,7 @@ public class RemainPlayer : MonoBehaviour {
     int TeamA;
     int TeamB;
     GOD GODscript;
-    string GameMode;
+    public string GameMode;
 
     // Use this for initialization
     void Start () {
