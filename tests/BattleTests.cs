@@ -1,0 +1,138 @@
+using Xunit;
+
+namespace Tests
+{
+	public class BattleTests
+	{
+		/// <summary>The single-player battle: four picks, then the team.</summary>
+		static Play Battle(string scene, string team, string main = "AK47")
+		{
+			var p = new Play();
+			p.Do("device 1", "load " + scene, "click WeaponSelect " + main + "Button", "click WeaponSelect GlockButton",
+				"click WeaponSelect NifeButton", "click WeaponSelect GranadeButton", "wait 0.1",
+				"click Team" + team + "Button SelectTeam" + team, "wait 0.1");
+			return p;
+		}
+
+		/// <summary>Faces left (toward TeamA's side) and fires magazine after magazine until a kill shows.</summary>
+		static string FireUntilKill(Play p)
+		{
+			p.Do("wait 0.7", "click GameMain RotateLeftButtonDown", "wait 0.6", "click GameMain RotateLeftButtonUp");
+			for (int i = 0; i < 20; i++)
+			{
+				string screen = p.Do("click GameMain AttackButtonDown", "wait 4", "click GameMain AttackButtonUp",
+					"click GameMain SetReloadWeaponAnim", "wait 2", "show");
+				if (screen.Contains("Kill!")) return screen;
+			}
+			return "";
+		}
+
+		[Fact]
+		public void P1_Start_PicksTeamBotsAndMode()
+		{
+			var p = new Play();
+			p.Do("device 1", "load Main", "click WeaponSelect AK47Button", "click WeaponSelect GlockButton", "click WeaponSelect NifeButton");
+			Assert.Contains("no active object TeamAButton", p.Do("click TeamAButton SelectTeamA"));
+			p.Do("click WeaponSelect GranadeButton", "wait 0.1", "click TeamAButton SelectTeamA", "wait 0.1");
+			string screen = p.Do("show");
+			Assert.Contains("tagged TeamA Player at (-3.00, 0.35)", screen);
+			Assert.Equal(1, Play.Count(screen, "tagged TeamA BotA"));
+			Assert.Contains("tagged TeamA BotA0", screen);
+			Assert.Contains("tagged TeamB BotB0", screen);
+			Assert.Contains("tagged TeamB BotB1", screen);
+			Assert.Contains("text PointMode: Point 2", screen);
+			Assert.DoesNotContain("TeamSelect", screen);
+			p.NoException();
+		}
+
+		[Fact]
+		public void P2_Controls_WeaponStatsByType()
+		{
+			Play p = Battle("Main", "A", "UMP");
+			Assert.Contains("text BulletsLabel: Bullets:25", p.Do("show"));
+			p.Do("wait 0.8", "axis Horizontal 1", "axis Vertical 1", "wait 0.3", "axis Horizontal 0", "axis Vertical 0");
+			Assert.Matches("Player at \\(-[12]\\.[0-9]+, [1-2]\\.", p.Do("show"));
+			p.Do("click GameMain AttackButtonDown", "wait 0.5", "click GameMain AttackButtonUp");
+			Assert.Contains("text BulletsLabel: Bullets:20", p.Do("show"));
+			Assert.Equal(5, Play.Count(p.Log, "sound UMP"));
+			Assert.Contains("text BulletsLabel: Bullets:14", p.Do("click GameMain ChangeWeapon", "show"));
+			Assert.Contains("text BulletsLabel: Bullets:∞", p.Do("click GameMain ChangeWeapon", "show"));
+			Assert.Contains("text GranedeImage(Clone): Granede icon", p.Do("click GameMain ChangeWeapon", "wait 0.1", "show"));
+			Assert.Contains("text UMP(Clone): [UMP held]", p.Do("click GameMain ChangeWeapon", "wait 0.1", "show"));
+			Assert.Contains("slider ReloadSlider(Clone)", p.Do("click GameMain SetReloadWeaponAnim", "wait 0.1", "show"));
+			Assert.Contains("text BulletsLabel: Bullets:25", p.Do("wait 1.6", "show"));
+			p.NoException();
+		}
+
+		[Fact]
+		public void P3_Bots_ShotByThePlayerKillLabel()
+		{
+			Play p = Battle("MainDeathM", "B");
+			string screen = FireUntilKill(p);
+			Assert.Contains("text KillLabel(Clone): Kill!", screen);
+			Assert.Contains("tagged DeadBody", screen);
+			Assert.Contains("sound Reload", p.Log);
+			p.NoException();
+		}
+
+		[Fact]
+		public void P4_Rounds_PointMToResult()
+		{
+			Play p = Battle("Main", "A");
+			string dead = "";
+			for (int i = 0; i < 60 && !dead.Contains("DeadCamera"); i++) dead = p.Do("wait 1", "show");
+			Assert.Contains("tagged MainCamera DeadCamera", dead);
+			Assert.DoesNotContain("tagged TeamA Player", dead);
+			Assert.Contains("ad banner Top shown", p.Log);
+			string end = "";
+			for (int i = 0; i < 120 && !end.Contains("scene Result"); i++) end = p.Do("wait 1", "show");
+			Assert.Contains("text TeamBWinLabel: TeamB Win", p.Log);
+			Assert.Contains("scene Result", end);
+			p.NoException();
+		}
+
+		[Fact]
+		public void P4_Rounds_DeathMScoresUntilTimeUp()
+		{
+			Play p = Battle("MainDeathM", "B");
+			string back = "";
+			for (int i = 0; i < 60 && !back.Contains("button ReloadWeaponSelect"); i++) back = p.Do("wait 1", "show");
+			Assert.Contains("tagged TeamB Player at (3.00, 0.35)", back);
+			Assert.Contains("text TeamAPoint: ", back);
+			p.Do("click ReloadWeaponSelect M4A1Button");
+			Assert.DoesNotContain("button ReloadWeaponSelect", p.Do("show"));
+			p.Do("click TimeUp TimeUP");
+			string up = p.Do("show");
+			string a = up.Split("text TeamAPoint: ")[1].Split('\n')[0], b = up.Split("text TeamBPoint: ")[1].Split('\n')[0];
+			Assert.Contains("text FinishDeathM: Finish", up);
+			Assert.Matches("Team[AB]WinLabel|DrawLabel", up);
+			string later = p.Do("wait 20", "show");
+			Assert.Contains("text TeamAPoint: " + a, later);
+			Assert.Contains("text TeamBPoint: " + b, later);
+			p.NoException();
+		}
+
+		[Fact]
+		public void P5_EarlierController_PistolKnifeAK47()
+		{
+			var p = new Play();
+			p.Do("device 1", "load Practice", "click Player AttackButtonDown", "wait 1", "click Player AttackButtonUp");
+			string fired = p.Do("show");
+			Assert.Contains("text BulletsLabel: Bullets:20", fired);
+			Assert.Contains("text AK47: [AK47 held]", fired);
+			Assert.Contains("text BulletsLabel: Bullets:30", p.Do("click Player ReloadWeapon", "wait 1.6", "show"));
+			string pistol = p.Do("click Player ChangeWeapon", "click Player AttackButtonDown", "wait 2", "click Player AttackButtonUp", "show");
+			Assert.Contains("text HandGunImage: HandGun icon", pistol);
+			Assert.Contains("text BulletsLabel: Bullets:0", pistol);
+			Assert.Contains("sound Jam", pistol);
+			Assert.Contains("text BulletsLabel: Bullets:7", p.Do("click Player ReloadWeapon", "wait 0.6", "show"));
+			string knife = p.Do("click Player ChangeWeapon", "click Player AttackButtonDown", "wait 0.3", "click Player AttackButtonUp", "show");
+			Assert.Contains("text NifeImage: Nife icon", knife);
+			Assert.Contains("text BulletsLabel: Bullets:∞", knife);
+			Assert.Contains("sound Nife", knife);
+			p.Do("click Player ChangeWeapon", "click Player AttackButtonDown", "wait 0.5", "click Player AttackButtonUp");
+			Assert.Contains("text BulletsLabel: Bullets:30", p.Do("click Player ReloadGame", "show"));
+			p.NoException();
+		}
+	}
+}
