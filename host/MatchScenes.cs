@@ -73,6 +73,75 @@ namespace Host
 			});
 		}
 
+		/// <summary>Every AudioClip field of a script gets a placeholder clip named after it.</summary>
+		static void Sounds(Component script)
+		{
+			foreach (var f in script.GetType().GetFields())
+				if (f.FieldType == typeof(AudioClip)) f.SetValue(script, Clip(f.Name.Replace("Sound", "")));
+		}
+
+		/// <summary>Every ...Image field of a weapon-icon script gets a labelled placeholder icon.</summary>
+		static void Images(Component script)
+		{
+			foreach (var f in script.GetType().GetFields())
+				if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Image"))
+					f.SetValue(script, Icon(f.Name, f.Name.Replace("Image", "") + " icon"));
+		}
+
+		/// <summary>The held weapon models of HaveWeapon or MultiHaveWeapon.</summary>
+		static void HeldWeapons(Component script)
+		{
+			foreach (string w in new[] { "AK47", "M4A1", "L96", "UMP", "M249", "Glock", "ColtPython", "DesertEagle", "Nife", "CombatKnife" })
+				script.GetType().GetField(w).SetValue(script, Weapon(w));
+			script.GetType().GetField("Granede").SetValue(script, Weapon("Granade"));
+		}
+
+		/// <summary>The sixteen team icons A0 to B7 of RemainPlayer or MultiRemainPlayer, hidden.</summary>
+		static void TeamIcons(Component script)
+		{
+			foreach (string t in new[] { "A", "B" })
+				for (int i = 0; i < 8; i++)
+				{
+					GameObject icon = Label(t + i, script.gameObject, "[" + t + " alive]").gameObject;
+					icon.SetActive(false);
+					script.GetType().GetField(t + i).SetValue(script, icon);
+				}
+		}
+
+		static GameObject OfflineBullet()
+		{
+			return Prefab("Bullet", b => {
+				Bullets bullet = Add<Bullets>(b);
+				Add<CircleCollider2D>(b).radius = 0.1f;
+				Add<Rigidbody2D>(b);
+				bullet.Blood = Blank("Blood");
+				bullet.BulletEffect = Blank("BulletEffect");
+			});
+		}
+
+		static GameObject KnifeRange()
+		{
+			return Prefab("NifeRange", n => {
+				Nife nife = Add<Nife>(n);
+				Add<CircleCollider2D>(n).radius = 0.8f;
+				Add<Rigidbody2D>(n);
+				nife.Blood = Blank("Blood");
+				nife.Dust = Blank("Dust");
+			});
+		}
+
+		static GameObject Grenade()
+		{
+			return Prefab("Granade", g => {
+				Granade granade = Add<Granade>(g);
+				Add<Rigidbody2D>(g);
+				granade.GranadeEffect = Blank("GranadeEffect");
+				granade.GranadeMark = Blank("GranadeMark");
+			});
+		}
+
+		static GameObject ReloadBar() { return Prefab("ReloadSlider", s => { Add<Slider>(s); Add<ReloadSlider>(s); }); }
+
 		static GameObject Weapon(string name) { return Icon(name, "[" + name + " held]"); }
 
 		static void Player(GameObject go, string team)
@@ -84,8 +153,7 @@ namespace Host
 			player.targetTeam = team == "TeamA" ? "TeamB" : "TeamA";
 			player.BulletSpeed = 300;
 			player.GranadeSpeed = 150;
-			foreach (var f in typeof(MultiPlayer).GetFields())
-				if (f.FieldType == typeof(AudioClip)) f.SetValue(player, Clip(f.Name.Replace("Sound", "")));
+			Sounds(player);
 			player.Bullet = Prefab("Bullet", b => {
 				MultiBullets bullet = Add<MultiBullets>(b);
 				Add<CircleCollider2D>(b).radius = 0.1f;
@@ -94,20 +162,9 @@ namespace Host
 				bullet.Blood = Blank("Blood");
 				bullet.BulletEffect = Blank("BulletEffect");
 			});
-			player.NifeRange = Prefab("NifeRange", n => {
-				Nife nife = Add<Nife>(n);
-				Add<CircleCollider2D>(n).radius = 0.8f;
-				Add<Rigidbody2D>(n);
-				nife.Blood = Blank("Blood");
-				nife.Dust = Blank("Dust");
-			});
-			player.Granade = Prefab("Granade", g => {
-				Granade granade = Add<Granade>(g);
-				Add<Rigidbody2D>(g);
-				granade.GranadeEffect = Blank("GranadeEffect");
-				granade.GranadeMark = Blank("GranadeMark");
-			});
-			player.ReloadSlider = Prefab("ReloadSlider", s => { Add<Slider>(s); Add<ReloadSlider>(s); });
+			player.NifeRange = KnifeRange();
+			player.Granade = Grenade();
+			player.ReloadSlider = ReloadBar();
 			player.SpawnArea = Obj("SpawnArea", go);
 			player.SpawnArea.transform.localPosition = new Vector3(0, 1, 0);
 
@@ -125,9 +182,7 @@ namespace Host
 			MultiHaveWeapon have = Add<MultiHaveWeapon>(held);
 			View(held);
 			have.Player = go;
-			foreach (string w in new[] { "AK47", "M4A1", "L96", "UMP", "M249", "Glock", "ColtPython", "DesertEagle", "Nife", "CombatKnife" })
-				typeof(MultiHaveWeapon).GetField(w).SetValue(have, Weapon(w));
-			have.Granede = Weapon("Granade");
+			HeldWeapons(have);
 
 			GameObject legs = Obj("Legs", go);
 			MultiLowBodyControll low = Add<MultiLowBodyControll>(legs);
@@ -152,13 +207,7 @@ namespace Host
 			ai.StageMask = 1 << Layer("Stage");
 			ai.AK47Sound = Clip("AK47");
 			ai.ReloadSound = Clip("Reload");
-			ai.Bullet = Prefab("BotBullet", b => {
-				Bullets bullet = Add<Bullets>(b);
-				Add<CircleCollider2D>(b).radius = 0.1f;
-				Add<Rigidbody2D>(b);
-				bullet.Blood = Blank("Blood");
-				bullet.BulletEffect = Blank("BulletEffect");
-			});
+			ai.Bullet = OfflineBullet();
 			ai.SpawnArea = Obj("SpawnArea", go);
 			ai.SpawnArea.transform.localPosition = new Vector3(0, 1, 0);
 			Add<AILerp>(go);
@@ -236,13 +285,7 @@ namespace Host
 			GameObject remainObj = Ui("RemainPlayer", canvas);
 			MultiRemainPlayer remain = Add<MultiRemainPlayer>(remainObj);
 			View(remainObj);
-			foreach (string t in new[] { "A", "B" })
-				for (int i = 0; i < 8; i++)
-				{
-					GameObject icon = Label(t + i, remainObj, "[" + t + " alive]").gameObject;
-					icon.SetActive(false);
-					typeof(MultiRemainPlayer).GetField(t + i).SetValue(remain, icon);
-				}
+			TeamIcons(remain);
 			remain.GameMain = mainObj;
 			remain.PointScript = points;
 			remain.Reload = reloadObj;
@@ -262,10 +305,7 @@ namespace Host
 			pick.ArmWeaponSelectButton = Label("ArmWeaponSelect", pickObj, "Knife").gameObject;
 			pick.BonusWeaponSelectButton = Label("BonusWeaponSelect", pickObj, "Grenade").gameObject;
 
-			MultiWeaponImage images = Add<MultiWeaponImage>(Ui("WeaponImage", gameUI));
-			foreach (var f in typeof(MultiWeaponImage).GetFields())
-				if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Image"))
-					f.SetValue(images, Icon(f.Name, f.Name.Replace("Image", "") + " icon"));
+			Images(Add<MultiWeaponImage>(Ui("WeaponImage", gameUI)));
 
 			GameObject camera = Obj("PlayerCamera");
 			camera.tag = "MainCamera";

@@ -13,28 +13,6 @@ namespace Host
 			Engine.RegisterScene("Practice", Practice);
 		}
 
-		static GameObject OfflineBullet()
-		{
-			return Prefab("Bullet", b => {
-				Bullets bullet = Add<Bullets>(b);
-				Add<CircleCollider2D>(b).radius = 0.1f;
-				Add<Rigidbody2D>(b);
-				bullet.Blood = Blank("Blood");
-				bullet.BulletEffect = Blank("BulletEffect");
-			});
-		}
-
-		static GameObject KnifeRange()
-		{
-			return Prefab("NifeRange", n => {
-				Nife nife = Add<Nife>(n);
-				Add<CircleCollider2D>(n).radius = 0.8f;
-				Add<Rigidbody2D>(n);
-				nife.Blood = Blank("Blood");
-				nife.Dust = Blank("Dust");
-			});
-		}
-
 		/// <summary>A bot of the single-player battle: the A* bot with BotAHp or BotBHp.</summary>
 		static GameObject BattleBot(string team, string target)
 		{
@@ -85,33 +63,23 @@ namespace Host
 			Set(main, "RotateSpeed", 5f);
 			main.BulletSpeed = 300;
 			main.GranadeSpeed = 150;
-			foreach (var f in typeof(GameMain).GetFields())
-				if (f.FieldType == typeof(AudioClip)) f.SetValue(main, Clip(f.Name.Replace("Sound", "")));
+			Sounds(main);
 			main.BulletsLabel = Label("BulletsLabel", mainObj);
 			main.NifeRange = KnifeRange();
 			main.Bullet = OfflineBullet();
-			main.Granade = Prefab("Granade", g => {
-				Granade granade = Add<Granade>(g);
-				Add<Rigidbody2D>(g);
-				granade.GranadeEffect = Blank("GranadeEffect");
-				granade.GranadeMark = Blank("GranadeMark");
-			});
-			main.ReloadSlider = Prefab("ReloadSlider", s => { Add<Slider>(s); Add<ReloadSlider>(s); });
+			main.Granade = Grenade();
+			main.ReloadSlider = ReloadBar();
 			main.UI = canvas;
 			main.SpawnArea = spawnArea;
 
 			WeaponImage images = Add<WeaponImage>(Ui("WeaponImage", mainObj));
 			images.GameMain = mainObj;
 			main.ChangeWeaponObj = images.gameObject;
-			foreach (var f in typeof(WeaponImage).GetFields())
-				if (f.FieldType == typeof(GameObject) && f.Name.EndsWith("Image"))
-					f.SetValue(images, Icon(f.Name, f.Name.Replace("Image", "") + " icon"));
+			Images(images);
 			HaveWeapon have = Add<HaveWeapon>(Obj("HaveWeapon", player));
 			have.GameMain = mainObj;
 			main.HaveWeaponObj = have.gameObject;
-			foreach (string w in new[] { "AK47", "M4A1", "L96", "UMP", "M249", "Glock", "ColtPython", "DesertEagle", "Nife", "CombatKnife" })
-				typeof(HaveWeapon).GetField(w).SetValue(have, Weapon(w));
-			have.Granede = Weapon("Granade");
+			HeldWeapons(have);
 			GameObject legs = Obj("Legs", player);
 			Add<LowBodyControll>(legs).FootSound = Clip("Foot");
 			Add<Animator>(legs);
@@ -136,13 +104,7 @@ namespace Host
 			remain.GOD = godObj;
 			remain.GameMode = mode;
 			remain.PlayerNum = god.PlayerNum;
-			foreach (string t in new[] { "A", "B" })
-				for (int i = 0; i < 8; i++)
-				{
-					GameObject icon = Label(t + i, remainObj, "[" + t + " alive]").gameObject;
-					icon.SetActive(false);
-					typeof(RemainPlayer).GetField(t + i).SetValue(remain, icon);
-				}
+			TeamIcons(remain);
 			god.RemainPlayer = remainObj;
 
 			GameObject deadCamera = Obj("DeadCamera", null, false);
@@ -211,8 +173,7 @@ namespace Host
 			control.Bullet = OfflineBullet();
 			control.SpawnArea = Obj("SpawnArea", player);
 			control.SpawnArea.transform.localPosition = new Vector3(0, 1, 0);
-			foreach (var f in typeof(PlayerControll).GetFields())
-				if (f.FieldType == typeof(AudioClip)) f.SetValue(control, Clip(f.Name.Replace("Sound", "")));
+			Sounds(control);
 			Add<Rigidbody2D>(player);
 			Add<CircleCollider2D>(player).radius = 0.5f;
 			Add<AudioSource>(player);
