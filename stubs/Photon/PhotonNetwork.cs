@@ -18,7 +18,6 @@ public class PhotonStream
 	internal readonly List<object> data = new List<object>();
 	int read;
 	public bool isWriting { get; internal set; }
-	public bool isReading { get { return !isWriting; } }
 	public void SendNext(object value) { data.Add(value); }
 	public object ReceiveNext() { return data[read++]; }
 }

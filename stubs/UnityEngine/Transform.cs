@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentField; } }
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
-		public int childCount { get { return children.Count; } }
 
 		float worldAngle { get { return localAngle + (parentField == null ? 0 : parentField.worldAngle); } }
 
@@ -49,7 +48,6 @@ namespace UnityEngine
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { localAngle += zAngle; }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 pos = position;
