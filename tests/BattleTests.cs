@@ -105,7 +105,8 @@ namespace Tests
 			string up = p.Do("show");
 			string a = up.Split("text TeamAPoint: ")[1].Split('\n')[0], b = up.Split("text TeamBPoint: ")[1].Split('\n')[0];
 			Assert.Contains("text FinishDeathM: Finish", up);
-			Assert.Matches("Team[AB]WinLabel|DrawLabel", up);
+			int pa = int.Parse(a), pb = int.Parse(b);
+			Assert.Contains(pa > pb ? "text TeamAWinLabel" : pb > pa ? "text TeamBWinLabel" : "text DrawLabel", up);
 			string later = p.Do("wait 20", "show");
 			Assert.Contains("text TeamAPoint: " + a, later);
 			Assert.Contains("text TeamBPoint: " + b, later);
