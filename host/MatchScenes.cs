@@ -179,14 +179,12 @@ namespace Host
 
 			GameObject held = Obj("HaveWeapon", go);
 			player.HaveWeaponObj = held;
-			MultiHaveWeapon have = Add<MultiHaveWeapon>(held);
-			View(held);
+			MultiHaveWeapon have = Scripted<MultiHaveWeapon>(held);
 			have.Player = go;
 			HeldWeapons(have);
 
 			GameObject legs = Obj("Legs", go);
-			MultiLowBodyControll low = Add<MultiLowBodyControll>(legs);
-			View(legs);
+			MultiLowBodyControll low = Scripted<MultiLowBodyControll>(legs);
 			Add<Animator>(legs);
 			Add<AudioSource>(legs);
 			low.MPlayer = go;
@@ -240,8 +238,7 @@ namespace Host
 			Ui("FinishUI", canvas);
 
 			GameObject mainObj = Obj("GameMain");
-			MultiGameData data = Add<MultiGameData>(mainObj);
-			View(mainObj);
+			MultiGameData data = Scripted<MultiGameData>(mainObj);
 			data.GameUI = gameUI;
 			data.Chat = (RectTransform)Ui("Chat", canvas).transform;
 			data.GameModeUI = Ui("GameModeUI", canvas, false);
@@ -257,8 +254,7 @@ namespace Host
 			data.BotSpawnScript = Add<BotSpawn>(mainObj);
 
 			GameObject reloadObj = Ui("Reload", canvas, false);
-			MultiReload reload = Add<MultiReload>(reloadObj);
-			View(reloadObj);
+			MultiReload reload = Scripted<MultiReload>(reloadObj);
 			reload.GameMainScript = data;
 			reload._slider = Bar("RoundSlider", reloadObj);
 			reload.TeamAWinLabel = Label("TeamAWinLabel", reloadObj, "TeamA Win").gameObject;
@@ -283,8 +279,7 @@ namespace Host
 			timer.Reload = reloadObj;
 
 			GameObject remainObj = Ui("RemainPlayer", canvas);
-			MultiRemainPlayer remain = Add<MultiRemainPlayer>(remainObj);
-			View(remainObj);
+			MultiRemainPlayer remain = Scripted<MultiRemainPlayer>(remainObj);
 			TeamIcons(remain);
 			remain.GameMain = mainObj;
 			remain.PointScript = points;
@@ -295,8 +290,7 @@ namespace Host
 			Add<AstarPath>(Obj("AstarPath"));
 
 			GameObject pickObj = Ui("WeaponSelect", canvas);
-			MultiZeroReload pick = Add<MultiZeroReload>(pickObj);
-			View(pickObj);
+			MultiZeroReload pick = Scripted<MultiZeroReload>(pickObj);
 			pick.GameMain = mainObj;
 			pick.GameDataScript = data;
 			pick.FirstUI = gameUI;
@@ -335,8 +329,7 @@ namespace Host
 		{
 			GameObject canvas = Ui("Canvas");
 			GameObject resultObj = Obj("MultiResult");
-			MultiResult result = Add<MultiResult>(resultObj);
-			View(resultObj);
+			MultiResult result = Scripted<MultiResult>(resultObj);
 			result.RankingContent = Ui("Ranking", canvas);
 			result.RankInUser = Prefab("RankInUser", go => {
 				Add<Image>(go);
@@ -352,11 +345,9 @@ namespace Host
 		static void SingleScene()
 		{
 			GameObject managerObj = Obj("SinglePhotonManager");
-			Add<SinglePhotonManager>(managerObj).connectingVersion = "1.0";
-			View(managerObj);
+			Scripted<SinglePhotonManager>(managerObj).connectingVersion = "1.0";
 			GameObject battleObj = Obj("SingleDeathM");
-			SinglePhotonManager battle = Add<SinglePhotonManager>(battleObj);
-			View(battleObj);
+			SinglePhotonManager battle = Scripted<SinglePhotonManager>(battleObj);
 			battle.GameRule = "DeathM";
 			battle.StageName = "StoneSquare";
 		}

@@ -22,6 +22,14 @@ namespace Host
 
 		static PhotonView View(GameObject go) { return Add<PhotonView>(go); }
 
+		/// <summary>A script that calls photonView, with its PhotonView beside it.</summary>
+		static T Scripted<T>(GameObject go) where T : Component, new()
+		{
+			T script = Add<T>(go);
+			View(go);
+			return script;
+		}
+
 		/// <summary>A button whose On Click reaches a component on another object.</summary>
 		static GameObject Wired(string name, GameObject parent, Component target)
 		{
@@ -35,8 +43,7 @@ namespace Host
 		{
 			GameObject canvas = Ui("Canvas");
 			GameObject manager = Obj("PhotonManager");
-			PhotonManager photon = Add<PhotonManager>(manager);
-			View(manager);
+			PhotonManager photon = Scripted<PhotonManager>(manager);
 			photon.connectingVersion = "1.0";
 			photon.RegionSelect = Ui("RegionSelect", canvas);
 			photon.First = Ui("First", canvas);
@@ -67,8 +74,7 @@ namespace Host
 		{
 			GameObject canvas = Ui("Canvas");
 			GameObject managerObj = Obj("LobbyManger");
-			LobbyManger manager = Add<LobbyManger>(managerObj);
-			View(managerObj);
+			LobbyManger manager = Scripted<LobbyManger>(managerObj);
 			manager.TeamAContent = Ui("TeamAContent", canvas);
 			manager.TeamBContent = Ui("TeamBContent", canvas);
 			manager.TeamALabel = Label("TeamALabel", canvas);
@@ -82,14 +88,12 @@ namespace Host
 			manager.LobbyPlayer = Engine.prefabs["LobbyPlayer"];
 
 			GameObject infoObj = Obj("LobbyInfo");
-			LobbyInfo info = Add<LobbyInfo>(infoObj);
-			View(infoObj);
+			LobbyInfo info = Scripted<LobbyInfo>(infoObj);
 			info.LobbyInfoLabel = Label("LobbyInfoLabel", canvas);
 
 			GameObject window = Ui("RoomInfoWindow", canvas, false);
 			GameObject roomInfo = Btn("RoomInfoButton", canvas);
-			WindowInRoom inRoom = Add<WindowInRoom>(roomInfo);
-			View(roomInfo);
+			WindowInRoom inRoom = Scripted<WindowInRoom>(roomInfo);
 			inRoom.RoomInfoWindow = window;
 			Drop("GameRule", window, inRoom.SelectGameRule);
 			Drop("HowGame", window, inRoom.HowGameSelect);
@@ -99,14 +103,12 @@ namespace Host
 			roomName.onEndEdit = inRoom.ChangeStageName;
 			inRoom.RoomName = roomName.textComponent;
 			GameObject closeObj = Btn("CloseRoomInfo", window);
-			WindowFalse close = Add<WindowFalse>(closeObj);
-			View(closeObj);
+			WindowFalse close = Scripted<WindowFalse>(closeObj);
 			close.Window = window;
 			close.LobbyInfoScript = info;
 
 			GameObject chatObj = Obj("RoomChat");
-			RoomChatMod chat = Add<RoomChatMod>(chatObj);
-			View(chatObj);
+			RoomChatMod chat = Scripted<RoomChatMod>(chatObj);
 			Add<AudioSource>(chatObj);
 			chat.LobbyMangerScript = manager;
 			chat.Chat = Ui("Chat", canvas);

@@ -144,8 +144,7 @@ namespace Host
 			Add<UnityAdsManeger>(Btn("UnityAdsButton", canvas));
 
 			GameObject quick = Obj("StartPhoton");
-			StartPhoton start = Add<StartPhoton>(quick);
-			View(quick);
+			StartPhoton start = Scripted<StartPhoton>(quick);
 			start.ConnectingVersion = "1.0";
 			start.StageName = "Start";
 			start.LoadingPanel = Ui("LoadingPanel", canvas, false);

@@ -74,8 +74,7 @@ namespace Host
 			{
 				GameObject spawner = Obj("ZombieSpawn" + (level + i), stage);
 				spawner.transform.localPosition = spawners[i];
-				Add<ZombieSpawn>(spawner).ZombieSpawnNum = level + i;
-				View(spawner);
+				Scripted<ZombieSpawn>(spawner).ZombieSpawnNum = level + i;
 			}
 			Slider zoneSlider = Zone(stage, "ZombieGimic", new Vector3(-3, 3, 0));
 			ZombieGimic gimic = Add<ZombieGimic>(zoneSlider.transform.parent.gameObject);
@@ -88,8 +87,7 @@ namespace Host
 			wall.layer = Layer("Stage");
 			wall.transform.localPosition = new Vector3(3, 3, 0);
 			Add<CircleCollider2D>(wall).radius = 1;
-			Add<WallHp>(wall).SetZombieStatus = level + 2;
-			View(wall);
+			Scripted<WallHp>(wall).SetZombieStatus = level + 2;
 
 			Slider exitSlider = Zone(stage, "Exit", new Vector3(-3, -3, 0));
 			ZombieNextScene exit = Add<ZombieNextScene>(exitSlider.transform.parent.gameObject);

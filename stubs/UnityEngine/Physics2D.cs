@@ -85,13 +85,14 @@ namespace UnityEngine
 				if (body != null) g.transform.position = g.transform.position + (Vector3)(body.velocity * dt);
 			}
 			List<Collider2D> all = Colliders();
+			Rigidbody2D[] bodies = all.Select(Body).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
 					if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
-					Rigidbody2D ba = Body(a), bb = Body(b);
+					Rigidbody2D ba = bodies[i], bb = bodies[j];
 					if ((ba == null && bb == null) || ba == bb) continue;
 					if (Vector2.Distance(a.Center, b.Center) <= a.Radius + b.Radius) now.Add((a, b));
 				}
