@@ -117,6 +117,7 @@ namespace Host
 					else if (c is Button button) s.Append("\nbutton " + g.name + (button.interactable ? "" : " (not interactable)"));
 					else if (c is Toggle toggle) s.Append("\ntoggle " + g.name + ": " + (toggle.isOn ? "on" : "off"));
 					else if (c is Dropdown dropdown) s.Append("\ndropdown " + g.name + ": " + dropdown.value);
+					else if (c is Image image && image.color.ToString() != Color.white.ToString()) s.Append("\nimage " + g.name + ": " + image.color);
 				}
 				if (g.tag != "Untagged")
 					s.Append("\ntagged " + g.tag + " " + g.name + " at " + (Vector2)g.transform.position

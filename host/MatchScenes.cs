@@ -6,8 +6,11 @@ namespace Host
 {
 	static partial class Scenes
 	{
-		static readonly string[] MainWeapons = { "AK47", "M4A1", "L96", "UMP", "M249" };
-		static readonly string[] SubWeapons = { "Glock", "ColtPython", "DesertEagle" };
+		static readonly string[][] WeaponCategories = {
+			new[] { "MainWeaponSelect", "AK47", "M4A1", "L96", "UMP", "M249" },
+			new[] { "SubWeaponSelect", "Glock", "ColtPython", "DesertEagle" },
+			new[] { "ArmWeaponSelect", "Nife", "CombatKnife" },
+			new[] { "BonusWeaponSelect", "Granade" } };
 
 		static partial void RegisterMatch()
 		{
@@ -108,12 +111,13 @@ namespace Host
 				}
 		}
 
+		/// <summary>A light bullet: a hit barely pushes its target, and a BulletSpeed of 3 gives it 10 units a second.</summary>
 		static GameObject OfflineBullet()
 		{
 			return Prefab("Bullet", b => {
 				Bullets bullet = Add<Bullets>(b);
 				Add<CircleCollider2D>(b).radius = 0.1f;
-				Add<Rigidbody2D>(b);
+				Add<Rigidbody2D>(b).mass = 0.01f;
 				bullet.Blood = Blank("Blood");
 				bullet.BulletEffect = Blank("BulletEffect");
 			});
@@ -142,6 +146,20 @@ namespace Host
 
 		static GameObject ReloadBar() { return Prefab("ReloadSlider", s => { Add<Slider>(s); Add<ReloadSlider>(s); }); }
 
+		/// <summary>
+		/// The weapon picker's four category panels (its ...SelectButton fields), each holding a button
+		/// per weapon whose click reaches the picker's method of that name, as AK47 calls AK47Button.
+		/// </summary>
+		static void WeaponButtons(Component picker)
+		{
+			foreach (string[] category in WeaponCategories)
+			{
+				GameObject panel = Ui(category[0], picker.gameObject);
+				picker.GetType().GetField(category[0] + "Button").SetValue(picker, panel);
+				for (int i = 1; i < category.Length; i++) Wired(category[i], panel, picker);
+			}
+		}
+
 		static GameObject Weapon(string name) { return Icon(name, "[" + name + " held]"); }
 
 		static void Player(GameObject go, string team)
@@ -151,13 +169,13 @@ namespace Host
 			MultiPlayer player = Add<MultiPlayer>(go);
 			player.Myteam = team;
 			player.targetTeam = team == "TeamA" ? "TeamB" : "TeamA";
-			player.BulletSpeed = 300;
+			player.BulletSpeed = 3;
 			player.GranadeSpeed = 150;
 			Sounds(player);
-			player.Bullet = Prefab("Bullet", b => {
+			player.Bullet = Prefab("Bullet", b => { // light, as OfflineBullet
 				MultiBullets bullet = Add<MultiBullets>(b);
 				Add<CircleCollider2D>(b).radius = 0.1f;
-				Add<Rigidbody2D>(b);
+				Add<Rigidbody2D>(b).mass = 0.01f;
 				bullet.Dust = Blank("Dust");
 				bullet.Blood = Blank("Blood");
 				bullet.BulletEffect = Blank("BulletEffect");
@@ -199,7 +217,7 @@ namespace Host
 			EnemyAI ai = Add<EnemyAI>(go);
 			Set(ai, "RotateSpeed", 5f);
 			ai.AK47AttackTime = 0.1f;
-			ai.BulletSpeed = 300;
+			ai.BulletSpeed = 3;
 			ai.targetTeam = target;
 			ai.LayerMask = 1 << Layer(target);
 			ai.StageMask = 1 << Layer("Stage");
@@ -294,10 +312,7 @@ namespace Host
 			pick.GameMain = mainObj;
 			pick.GameDataScript = data;
 			pick.FirstUI = gameUI;
-			pick.MainWeaponSelectButton = Label("MainWeaponSelect", pickObj, "Main weapon").gameObject;
-			pick.SubWeaponSelectButton = Label("SubWeaponSelect", pickObj, "Sub weapon").gameObject;
-			pick.ArmWeaponSelectButton = Label("ArmWeaponSelect", pickObj, "Knife").gameObject;
-			pick.BonusWeaponSelectButton = Label("BonusWeaponSelect", pickObj, "Grenade").gameObject;
+			WeaponButtons(pick);
 
 			Images(Add<MultiWeaponImage>(Ui("WeaponImage", gameUI)));
 

@@ -61,7 +61,7 @@ namespace Host
 			Add<AudioSource>(mainObj);
 			Set(main, "WalkSpeed", 5f);
 			Set(main, "RotateSpeed", 5f);
-			main.BulletSpeed = 300;
+			main.BulletSpeed = 3;
 			main.GranadeSpeed = 150;
 			Sounds(main);
 			main.BulletsLabel = Label("BulletsLabel", mainObj);
@@ -118,8 +118,7 @@ namespace Host
 			reload.GOD = godObj;
 			reload.GameMain = mainObj;
 			reload.ReloadSlider = reloadObj;
-			reload.WeaponSelectButton = Wired("ReloadWeaponSelect", canvas, reload);
-			reload.WeaponSelectButton.SetActive(false);
+			reload.WeaponSelectButton = Wired("ReloadWeaponSelect", reloadObj, reload);
 			god.Reload = reloadObj;
 
 			HpBarCtrl hp = Add<HpBarCtrl>(player);
@@ -138,10 +137,7 @@ namespace Host
 			ZeroReload pick = Add<ZeroReload>(Ui("WeaponSelect", canvas));
 			pick.GameMain = mainObj;
 			pick.FirstUI = god.TeamSelect;
-			pick.MainWeaponSelectButton = Label("MainWeaponSelect", pick.gameObject, "Main weapon").gameObject;
-			pick.SubWeaponSelectButton = Label("SubWeaponSelect", pick.gameObject, "Sub weapon").gameObject;
-			pick.ArmWeaponSelectButton = Label("ArmWeaponSelect", pick.gameObject, "Knife").gameObject;
-			pick.BonusWeaponSelectButton = Label("BonusWeaponSelect", pick.gameObject, "Grenade").gameObject;
+			WeaponButtons(pick);
 		}
 
 		// ---- the earlier controller, PlayerControll ----
@@ -157,7 +153,7 @@ namespace Host
 			control.NifeAttackTime = 0.3f;
 			control.AK47AttackTime = 0.1f;
 			control.HandGunAttackTime = 0.2f;
-			control.BulletSpeed = 300;
+			control.BulletSpeed = 3;
 			control.Myteam = "TeamA";
 			control.BulletsLabel = Label("BulletsLabel", canvas);
 			foreach (string w in new[] { "Nife", "HandGun", "AK47" })

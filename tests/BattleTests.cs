@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -8,21 +9,23 @@ namespace Tests
 		static Play Battle(string scene, string team, string main = "AK47")
 		{
 			var p = new Play();
-			p.Do("device 1", "load " + scene, "click WeaponSelect " + main + "Button", "click WeaponSelect GlockButton",
-				"click WeaponSelect NifeButton", "click WeaponSelect GranadeButton", "wait 0.1",
+			p.Do("device 1", "load " + scene, "click " + main + " " + main + "Button", "click Glock GlockButton",
+				"click Nife NifeButton", "click Granade GranadeButton", "wait 0.1",
 				"click Team" + team + "Button SelectTeam" + team, "wait 0.1");
 			return p;
 		}
 
-		/// <summary>Faces left (toward TeamA's side) and fires magazine after magazine until a kill shows.</summary>
+		/// <summary>Aims at a bot and fires in short bursts, reloading when empty, until a kill shows.</summary>
 		static string FireUntilKill(Play p)
 		{
-			p.Do("wait 0.7", "click GameMain RotateLeftButtonDown", "wait 0.6", "click GameMain RotateLeftButtonUp");
-			for (int i = 0; i < 20; i++)
+			p.Do("wait 0.7");
+			for (int i = 0; i < 60; i++)
 			{
-				string screen = p.Do("click GameMain AttackButtonDown", "wait 4", "click GameMain AttackButtonUp",
-					"click GameMain SetReloadWeaponAnim", "wait 2", "show");
+				string screen = p.Do("show");
 				if (screen.Contains("Kill!")) return screen;
+				if (screen.Contains("Bullets:0")) p.Do("click GameMain SetReloadWeaponAnim", "wait 1.7");
+				p.Aim("TeamB Player", "TeamA BotA\\d+", true);
+				p.Do("click GameMain AttackButtonDown", "wait 0.3", "click GameMain AttackButtonUp");
 			}
 			return "";
 		}
@@ -31,10 +34,9 @@ namespace Tests
 		public void P1_Start_PicksTeamBotsAndMode()
 		{
 			var p = new Play();
-			p.Do("device 1", "load Main", "click WeaponSelect AK47Button", "click WeaponSelect GlockButton", "click WeaponSelect NifeButton");
+			p.Do("device 1", "load Main", "click AK47 AK47Button", "click Glock GlockButton", "click Nife NifeButton");
 			Assert.Contains("no active object TeamAButton", p.Do("click TeamAButton SelectTeamA"));
-			p.Do("click WeaponSelect GranadeButton", "wait 0.1", "click TeamAButton SelectTeamA", "wait 0.1");
-			string screen = p.Do("show");
+			string screen = p.Do("click Granade GranadeButton", "wait 0.1", "click TeamAButton SelectTeamA", "show");
 			Assert.Contains("tagged TeamA Player at (-3.00, 0.35)", screen);
 			Assert.Equal(1, Play.Count(screen, "tagged TeamA BotA"));
 			Assert.Contains("tagged TeamA BotA0", screen);
@@ -42,6 +44,9 @@ namespace Tests
 			Assert.Contains("tagged TeamB BotB1", screen);
 			Assert.Contains("text PointMode: Point 2", screen);
 			Assert.DoesNotContain("TeamSelect", screen);
+			// Bodies that start overlapping are pushed apart: the player and BotA0 stand 0.35 apart.
+			string apart = p.Do("wait 0.04", "show");
+			Assert.True(Play.Distance(Play.Positions(apart, "TeamA Player")[0], Play.Positions(apart, "TeamA BotA0")[0]) > 0.8f);
 			p.NoException();
 		}
 
@@ -65,13 +70,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void P3_Bots_ShotByThePlayerKillLabel()
+		public void P3_Bots_ShotByThePlayerKillLabelBodyFades()
 		{
 			Play p = Battle("MainDeathM", "B");
 			string screen = FireUntilKill(p);
 			Assert.Contains("text KillLabel(Clone): Kill!", screen);
-			Assert.Contains("tagged DeadBody", screen);
-			Assert.Contains("sound Reload", p.Log);
+			Assert.Equal(1, Play.Count(screen, "\\[A alive\\]"));
+			string body = Regex.Match(screen, "DeadBody\\(Clone\\) at \\([^)]*\\)").Value;
+			Assert.NotEqual("", body);
+			Assert.DoesNotContain(body, p.Do("wait 9", "show"));
 			p.NoException();
 		}
 
@@ -95,12 +102,15 @@ namespace Tests
 		public void P4_Rounds_DeathMScoresUntilTimeUp()
 		{
 			Play p = Battle("MainDeathM", "B");
-			string back = "";
-			for (int i = 0; i < 60 && !back.Contains("button ReloadWeaponSelect"); i++) back = p.Do("wait 1", "show");
-			Assert.Contains("tagged TeamB Player at (3.00, 0.35)", back);
-			Assert.Contains("text TeamAPoint: ", back);
-			p.Do("click ReloadWeaponSelect M4A1Button");
-			Assert.DoesNotContain("button ReloadWeaponSelect", p.Do("show"));
+			string reload = "";
+			for (int i = 0; i < 60 && !reload.Contains("button ReloadWeaponSelect"); i++) reload = p.Do("wait 1", "show");
+			Assert.Contains("slider Reload", reload);
+			Assert.Contains("text TeamAPoint: ", reload);
+			p.Do("click ReloadWeaponSelect M249Button");
+			string back = p.Do("show");
+			for (int i = 0; i < 10 && !back.Contains("tagged TeamB Player"); i++) back = p.Do("wait 1", "show");
+			Assert.DoesNotContain("button ReloadWeaponSelect", back);
+			Assert.Contains("text BulletsLabel: Bullets:100", back);
 			p.Do("click TimeUp TimeUP");
 			string up = p.Do("show");
 			string a = up.Split("text TeamAPoint: ")[1].Split('\n')[0], b = up.Split("text TeamBPoint: ")[1].Split('\n')[0];

@@ -6,8 +6,8 @@ namespace Tests
 	{
 		internal static void Pick(Play p, int device, string main = "AK47")
 		{
-			p.Do("device " + device, "click WeaponSelect " + main + "Button", "click WeaponSelect GlockButton",
-				"click WeaponSelect NifeButton", "click WeaponSelect GranadeButton");
+			p.Do("device " + device, "click " + main + " " + main + "Button", "click Glock GlockButton",
+				"click Nife NifeButton", "click Granade GranadeButton");
 		}
 
 		/// <summary>Alice (TeamA) and Bob (TeamB) in a started match, weapons picked, controls on.</summary>
@@ -50,11 +50,10 @@ namespace Tests
 		public void G2_WeaponsAndSpawn_OnTheLobbyTeam()
 		{
 			Play p = OnlineTests.Room("pick GameRule 1");
-			p.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5", "device 2", "click WeaponSelect M4A1Button");
-			string picking = p.Do("show");
-			Assert.DoesNotContain("MainWeaponSelect", picking);
-			Assert.Contains("SubWeaponSelect", picking);
-			p.Do("click WeaponSelect ColtPythonButton", "click WeaponSelect CombatKnifeButton", "click WeaponSelect GranadeButton", "wait 0.2");
+			p.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5", "device 2", "click M4A1 M4A1Button");
+			Assert.Contains("no active object L96", p.Do("click L96 L96Button"));
+			Assert.Contains("button ColtPython", p.Do("show"));
+			p.Do("click ColtPython ColtPythonButton", "click CombatKnife CombatKnifeButton", "click Granade GranadeButton", "wait 0.2");
 			string screen = p.Do("show");
 			Assert.Matches("tagged TeamB PlayerB\\(Clone\\) at \\(3.00, 0.[0-9]+\\)", screen);
 			Assert.Contains("text BulletsLabel: Bullets:30", screen);
@@ -62,7 +61,6 @@ namespace Tests
 			Assert.Contains("text M4A1(Clone): [M4A1 held]", screen);
 			Assert.Contains("text B0: [B alive]", screen);
 			Assert.Matches("PlayerCamera at \\(3.00", screen);
-			Assert.DoesNotContain("WeaponSelect", screen);
 			p.NoException();
 		}
 
@@ -70,9 +68,12 @@ namespace Tests
 		public void G4_HitsAndDeath_ShotFromTheOtherTeam()
 		{
 			Play p = Match("pick GameRule 1");
-			AliceKillsBob(p);
+			// Bob dies in the middle of a reload: its clip's event dies with him.
+			p.Do("device 1", "hold RotateRight", "wait 0.6", "release RotateRight", "hold Attack", "wait 0.5",
+				"device 2", "tap Reload", "wait 1", "device 1", "release Attack", "wait 0.2");
+			Assert.Contains("[2] sound ReloadFirst", p.Log);
 			string alice = p.Do("show");
-			Assert.Contains("tagged DeadBody DeadBody(Clone) at (3.00", alice);
+			Assert.Contains("tagged DeadBody DeadBody(Clone) at (3.0", alice);
 			Assert.Contains("text KillLabel(Clone): Kill!", alice);
 			Assert.DoesNotContain("PlayerB(Clone)", alice);
 			string bob = p.Do("device 2", "show");
@@ -82,6 +83,7 @@ namespace Tests
 			Assert.Contains("button ChangeTarget", bob);
 			Assert.Contains("slider RoundSlider", bob);
 			Assert.Contains("[2] ad banner Top shown", p.Log);
+			Assert.DoesNotContain("has no receiver", p.Do("wait 2"));
 			p.NoException();
 		}
 	
@@ -182,7 +184,9 @@ namespace Tests
 			Pick(p, 2);
 			Pick(p, 3);
 			p.Do("wait 1.2", "axis Horizontal -1", "axis Vertical 1", "wait 0.5", "axis Horizontal 0", "axis Vertical 0");
-			p.Do("device 2", "hold RotateLeft", "wait 0.6", "release RotateLeft", "hold Attack", "wait 1.5", "release Attack", "wait 0.2");
+			p.Do("device 2");
+			p.Aim("TeamB PlayerB\\(Clone\\)", "TeamA Player\\(Clone\\)");
+			p.Do("hold Attack", "wait 1.5", "release Attack", "wait 0.2");
 			string dead = p.Do("device 1", "show");
 			Assert.Contains("button ChangeTarget", dead);
 			Assert.Contains("tagged MainCamera DeadCamera at (0.00, 0.00)", dead);
@@ -200,8 +204,8 @@ namespace Tests
 			foreach (int device in new[] { 1, 2 })
 			{
 				string rows = p.Do("device " + device, "show").Replace("\r", "");
-				Assert.Contains("text Rank: 1\ntext UserName: Alice\ntext KillNum: 1\ntext DeadNum: 0", rows);
-				Assert.Contains("text Rank: 2\ntext UserName: Bob\ntext KillNum: 0\ntext DeadNum: 1", rows);
+				Assert.Contains("RGBA(0.00, 0.00, 1.00, 1.00)\ntext Rank: 1\ntext UserName: Alice\ntext KillNum: 1\ntext DeadNum: 0", rows);
+				Assert.Contains("RGBA(1.00, 0.00, 0.00, 1.00)\ntext Rank: 2\ntext UserName: Bob\ntext KillNum: 0\ntext DeadNum: 1", rows);
 			}
 			p.Do("wait 7.5");
 			Assert.Contains("scene Lobby", p.Do("show"));
@@ -257,6 +261,8 @@ namespace Tests
 			Assert.Contains("tagged LobbyPlayer Alice", bob);
 			p.Do("device 1", "load Menu", "wait 0.2");
 			Assert.DoesNotContain("LobbyPlayer Alice", p.Do("device 2", "show"));
+			p.Do("device 1", "click StartPhoton StartGame", "wait 0.5");
+			Assert.Contains("tagged LobbyPlayer Alice", p.Do("device 2", "show"));
 			p.NoException();
 		}
 	}

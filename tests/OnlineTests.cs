@@ -20,7 +20,8 @@ namespace Tests
 			p.Do(settings);
 			p.Do("type RoomNameField Fun", "click PhotonManager CreateRoom", "wait 0.5");
 			Connect(p, 2, "Bob");
-			p.Do("click RoomButton(Clone) Clicked", "wait 0.5");
+			// A double tap: the second join is refused.
+			p.Do("click RoomButton(Clone) Clicked", "click RoomButton(Clone) Clicked", "wait 0.5");
 			return p;
 		}
 
@@ -117,7 +118,14 @@ namespace Tests
 			Assert.Contains("text PlayerName: Bob", a);
 			p.Do("click LobbyManger ChangeTeam", "wait 0.2");
 			Assert.Contains("TeamB:2", p.Do("device 2", "show"));
-			p.Do("click LobbyManger LeaveRoomButton", "wait 4.5");
+			Connect(p, 3, "Carol");
+			Assert.Contains("text PlayerNumLabel: 2/8", p.Do("show"));
+			p.Do("click RoomButton(Clone) Clicked", "wait 4.5", "click LobbyManger LeaveRoomButton", "wait 0.5");
+			string back = p.Do("click RoomButton(Clone) Clicked", "wait 4.5", "show");
+			Assert.Contains("text TeamALabel: TeamA:1", back);
+			Assert.Contains("text TeamBLabel: TeamB:2", back);
+			Assert.Equal(1, Play.Count(back, "text PlayerName: Alice"));
+			p.Do("device 2", "click LobbyManger LeaveRoomButton", "wait 4.5");
 			Assert.Contains("scene MultiScene", p.Do("show"));
 			string left = p.Do("device 1", "show");
 			Assert.DoesNotContain("LobbyPlayer Bob", left);
@@ -184,7 +192,10 @@ namespace Tests
 			}
 			Connect(p, 3, "Carol");
 			p.Do("click RoomButton(Clone) Clicked", "wait 0.5");
-			Assert.Contains("scene multiMain", p.Do("show"));
+			string carol = p.Do("show");
+			Assert.Contains("scene multiMain", carol);
+			Assert.DoesNotContain("PlayerInfo", carol);
+			Assert.DoesNotContain("ad banner Top", carol);
 			p.NoException();
 		}
 	}

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -40,6 +42,34 @@ namespace Tests
 
 		/// <summary>A job that logs an exception has failed.</summary>
 		public void NoException() { Assert.DoesNotContain("Exception", Log); }
+
+		/// <summary>The positions that `show` gives the objects matched by pattern, as "NAME at (x, y)".</summary>
+		public static (float x, float y)[] Positions(string screen, string pattern)
+		{
+			return Regex.Matches(screen, pattern + " at \\((\\S+), (\\S+)\\)")
+				.Select(m => (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture))).ToArray();
+		}
+
+		public static float Distance((float x, float y) a, (float x, float y) b) { return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y)); }
+
+		/// <summary>
+		/// Turns the object matched by me toward the nearest one matched by target, as a player holds a
+		/// rotate control: 5 degrees a frame. gameMain: the single-player battle's GameMain buttons.
+		/// </summary>
+		public void Aim(string me, string target, bool gameMain = false)
+		{
+			string screen = Do("show");
+			var mine = Positions(screen, me);
+			var targets = Positions(screen, target).OrderBy(t => Distance(mine[0], t)).ToArray();
+			if (mine.Length == 0 || targets.Length == 0) return;
+			double turn = Math.Atan2(mine[0].x - targets[0].x, targets[0].y - mine[0].y) * 180 / Math.PI
+				- int.Parse(Regex.Match(screen, me + " at [^\\n]* angle (\\d+)").Groups[1].Value);
+			turn = (turn % 360 + 540) % 360 - 180;
+			string side = turn > 0 ? "RotateLeft" : "RotateRight";
+			string wait = "wait " + (Math.Round(Math.Abs(turn) / 5) / 30).ToString(CultureInfo.InvariantCulture);
+			if (gameMain) Do("click GameMain " + side + "ButtonDown", wait, "click GameMain " + side + "ButtonUp");
+			else Do("hold " + side, wait, "release " + side);
+		}
 
 		public static int Count(string text, string pattern) { return Regex.Matches(text, pattern).Count; }
 	}

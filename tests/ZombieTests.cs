@@ -52,6 +52,8 @@ namespace Tests
 			Assert.Matches("NormalZombie\\(Clone\\) at \\(-[2-3]\\.[0-9]+, -?[0-2]\\.", screen);
 			Assert.Contains("sound Swing", p.Log);
 			Assert.DoesNotContain("text HpLabel: 100", screen);
+			// It stands against the player, not on his centre.
+			Assert.True(Play.Distance(Play.Positions(screen, "NormalZombie\\(Clone\\)")[0], Play.Positions(screen, "TeamA Player\\(Clone\\)")[0]) > 0.9f);
 			p.NoException();
 		}
 

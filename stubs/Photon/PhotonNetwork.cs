@@ -94,6 +94,7 @@ public static class PhotonNetwork
 	public static void Disconnect()
 	{
 		if (offline) { offline = false; room = null; return; }
+		CleanUpInstantiated();
 		client?.Disconnect();
 		client = null;
 		room = null;
@@ -126,9 +127,15 @@ public static class PhotonNetwork
 	public static bool LeaveRoom()
 	{
 		Engine.Broadcast("OnLeftRoom");
-		if (!offline) client?.LeaveRoom(true);
+		if (!offline) { CleanUpInstantiated(); client?.LeaveRoom(true); }
 		room = null;
 		return true;
+	}
+
+	/// <summary>Leaving an online room removes, on this device, every object made with Instantiate.</summary>
+	static void CleanUpInstantiated()
+	{
+		foreach (PhotonView v in views.Values.Where(v => v && v.ownerActor != 0).ToArray()) Object.Destroy(v.gameObject);
 	}
 
 	public static RoomInfo[] GetRoomList()

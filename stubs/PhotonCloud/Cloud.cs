@@ -81,7 +81,7 @@ namespace PhotonCloud
 		public void CreateRoom(string roomName, int maxPlayers, bool isOpen, bool isVisible,
 			Dictionary<string, object> props, string[] lobbyKeys)
 		{
-			if (cloud.Find(roomName) != null) { Post("createFailed"); return; }
+			if (room != null || cloud.Find(roomName) != null) { Post("createFailed"); return; }
 			var r = new CloudRoom { name = roomName, maxPlayers = maxPlayers, isOpen = isOpen, isVisible = isVisible,
 				props = props, lobbyKeys = lobbyKeys ?? new string[0] };
 			cloud.rooms.Add(r);
@@ -92,7 +92,7 @@ namespace PhotonCloud
 		public void JoinRoom(string roomName)
 		{
 			CloudRoom r = cloud.Find(roomName);
-			if (r == null || !r.isOpen || (r.maxPlayers > 0 && r.players.Count >= r.maxPlayers)) { Post("joinFailed"); return; }
+			if (room != null || r == null || !r.isOpen || (r.maxPlayers > 0 && r.players.Count >= r.maxPlayers)) { Post("joinFailed"); return; }
 			Enter(r);
 		}
 

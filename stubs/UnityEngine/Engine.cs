@@ -211,18 +211,19 @@ namespace UnityEngine
 			foreach (Timer t in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToArray())
 			{
 				timers.Remove(t);
-				if (t.owner == null || (bool)t.owner) t.action();
+				if (t.owner is null || t.owner) t.action();
 			}
 			foreach (Coroutine co in coroutines.ToArray())
 				if (!co.owner.destroyed && co.owner.gameObject.activeInHierarchy && co.resumeAt <= Time.time) Advance(co);
 				else if (co.owner.destroyed) coroutines.Remove(co);
 			guiLabels.Clear();
 			Each("OnGUI");
-			PhotonNetwork.SendSerialized();
 			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
 			pendingDestroy.Clear();
 			objects.RemoveAll(g => g.destroyed);
 			if (pendingScene != null) LoadPending();
+			// Last, so objects made as a scene loads go out with the state they were given.
+			PhotonNetwork.SendSerialized();
 		}
 
 		internal static void DestroyNow(Object o)
@@ -260,7 +261,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyNow(g);
 			objects.RemoveAll(g => g.destroyed);
-			timers.RemoveAll(t => t.owner != null && !t.owner);
+			timers.RemoveAll(t => !(t.owner is null) && !t.owner);
 			PhotonNetwork.SceneLoading();
 			building = true;
 			try { builder(); }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics, the plainest that lets the code run: circle colliders, bodies
-// that move by their velocity, contact and trigger messages once per contact, the layer matrix,
-// raycasts and circle overlaps.
+// that move by their velocity and are pushed out of solid colliders, contact and trigger messages
+// once per contact, the layer matrix, raycasts and circle overlaps.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -94,7 +94,10 @@ namespace UnityEngine
 					if (ignored[a.gameObject.layer, b.gameObject.layer]) continue;
 					Rigidbody2D ba = bodies[i], bb = bodies[j];
 					if ((ba == null && bb == null) || ba == bb) continue;
-					if (Vector2.Distance(a.Center, b.Center) <= a.Radius + b.Radius) now.Add((a, b));
+					// Unity's default contact offset: bodies pushed apart stay in contact.
+					if (Vector2.Distance(a.Center, b.Center) > a.Radius + b.Radius + 0.01f) continue;
+					now.Add((a, b));
+					if (!a.isTrigger && !b.isTrigger) Separate(a, b, ba, bb);
 				}
 			foreach (var pair in now.Where(p => !contacts.Contains(p)).ToArray())
 			{
@@ -109,6 +112,18 @@ namespace UnityEngine
 					Contact(pair.Item2, pair.Item1, "OnTriggerExit2D", true);
 				}
 			contacts = now;
+		}
+
+		/// <summary>Pushes two overlapping solid colliders apart, each body by the other's share of the mass.</summary>
+		static void Separate(Collider2D a, Collider2D b, Rigidbody2D ba, Rigidbody2D bb)
+		{
+			Vector2 d = b.Center - a.Center;
+			Vector2 n = d.magnitude > 1e-5f ? d.normalized : new Vector2(1, 0);
+			float depth = a.Radius + b.Radius - d.magnitude;
+			if (depth <= 0) return;
+			float ia = ba == null ? 0 : 1 / ba.mass, ib = bb == null ? 0 : 1 / bb.mass;
+			if (ba != null) ba.transform.position = ba.transform.position - (Vector3)(n * (depth * ia / (ia + ib)));
+			if (bb != null) bb.transform.position = bb.transform.position + (Vector3)(n * (depth * ib / (ia + ib)));
 		}
 
 		static void Contact(Collider2D self, Collider2D other, string message, bool trigger)
