@@ -49,8 +49,9 @@ public class Granade : MonoBehaviour {
 				float Distance = 5.1f - Vector2.Distance (transform.position , c.transform.position);
 				// The cast applies to Distance before the multiply, so damage moves in steps of
 				// 50.
-				c.gameObject.SendMessage("Damage", (int)Distance * 50);
+				// The thrower goes first, so a target that dies from this blast knows its killer.
 				c.gameObject.SendMessage("CatchUserInfomation", User);
+				c.gameObject.SendMessage("Damage", (int)Distance * 50);
 			}
 		}
 		Destroy(gameObject);

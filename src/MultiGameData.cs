@@ -30,6 +30,9 @@ public class MultiGameData : Photon.MonoBehaviour {
 	public GameObject LostHospital2;
 
 	GameObject Stage;
+	// Set in the last exit's area (ZombieScene 99), whose round end ends the match on every device,
+	// even once the master has reset ZombieScene.
+	bool LastZombieArea;
 	public MultiRemainPlayer RemainPlayerScript;
 	public GameObject DeadUI;
 
@@ -172,7 +175,8 @@ public class MultiGameData : Photon.MonoBehaviour {
 					break;
 				case 99:
 					// The last exit ends the match: the round-end screen runs ResetGame, which ends it
-					// at ZombieScene 99.
+					// in this area.
+					LastZombieArea = true;
 					RemainPlayerScript.ActiveReload();
 					break;
 			}
@@ -196,9 +200,9 @@ public class MultiGameData : Photon.MonoBehaviour {
 		if(Player)PhotonNetwork.Destroy(Player);
 
 		// The match ends when either team's points reach HowGame in PointM, when time is up in
-		// DeathM, or when ZombieScene is 99 in ZombieS; anything else only starts a new round.
+		// DeathM, or in ZombieS in the last exit's area; anything else only starts a new round.
 		if(((string)room.customProperties["GameRule"]=="PointM" && ((int)room.customProperties["HowGame"]==(int)room.customProperties["TeamAPoint"] || (int)room.customProperties["HowGame"]==(int)room.customProperties["TeamBPoint"]))
-			|| ((string)room.customProperties["GameRule"]=="DeathM" && TimeUpFlag) || ((string)room.customProperties["GameRule"] == "ZombieS" && (int)room.customProperties["ZombieScene"] == 99)){
+			|| ((string)room.customProperties["GameRule"]=="DeathM" && TimeUpFlag) || ((string)room.customProperties["GameRule"] == "ZombieS" && LastZombieArea)){
 			// Only the master client sends the result and resets the room, so JudgeLose and
 			// LoadResultRPC each run once for everyone.
 			if (PhotonNetwork.isMasterClient) {
@@ -272,6 +276,8 @@ public class MultiGameData : Photon.MonoBehaviour {
 		LobbyPlayerScript.PlayerName=PhotonNetwork.playerName;
 		print (PhotonNetwork.playerName);
 		LobbyPlayerScript.MyTeam=TempTeam;
+		// The weapon picker reads the team before this object's Start runs, so it is set here too.
+		LobbyPlayer.OriginalMyTeam=TempTeam;
 		LobbyPlayerScript.Level=PlayerPrefs.GetInt("LV");
 		
 	}

@@ -11,8 +11,9 @@ public class Nife : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Each swing object removes itself after one second even if it touches nothing.
-        Invoke("DestroyIt",1.0f);
+        // Each swing object removes itself after one second even if it touches nothing. A zombie's
+        // arm (targetTeam Zombie) stays for its next swing; the zombie hides it after each one.
+        if (targetTeam != "Zombie") Invoke("DestroyIt",1.0f);
     }
     void DestroyIt(){
         Destroy(gameObject);
@@ -31,10 +32,11 @@ public class Nife : MonoBehaviour {
             Destroy (BloodEffect, 1.0f);
             // With the default options SendMessage reports an error if no component on the target
             // has a matching method.
-            col.gameObject.SendMessage("Damage",Damage);
+            // The attacker goes first, so a target that dies from this hit knows its killer.
             col.gameObject.SendMessage("CatchUserInfomation",User);
+            col.gameObject.SendMessage("Damage",Damage);
         }
         // Removed on any contact, hit or not, so a swing does not stay to hit again.
-        Destroy(gameObject);
+        if (targetTeam != "Zombie") Destroy(gameObject);
     }
 }

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Zombie AI. Only the master client picks targets and moves it. Every client runs the swing
-/// animations and arm colliders through the RPCs.
+/// Zombie AI. Only the owner's copy, whose position is sent to the others (the master client's for
+/// the stage's own zombie), picks targets and moves it. Every client runs the swing animations and
+/// arm colliders through the RPCs.
 /// </summary>
 public class PregnantZombie : Photon.MonoBehaviour {
 	private Rigidbody2D	m_rigid;
@@ -30,7 +31,7 @@ public class PregnantZombie : Photon.MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// On other clients m_rigid stays unset here, so moveTarget fetches it on first use.
-		if(PhotonNetwork.isMasterClient){
+		if(photonView.isMine){
 			m_rigid = GetComponent<Rigidbody2D> ();
 			transform.SetAsLastSibling();
 			OriginalSpeed = WalkSpeed;
@@ -39,7 +40,7 @@ public class PregnantZombie : Photon.MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(PhotonNetwork.isMasterClient){
+		if(photonView.isMine){
 			nowTime += Time.deltaTime;
 			if(TargetObj){
 				moveTarget();

@@ -224,8 +224,10 @@ namespace Tests
 			p.Do("device 1", "load SingleScene", "click SingleDeathM CreateRoom", "wait 0.2");
 			Pick(p, 1);
 			string start = p.Do("wait 0.1", "show");
-			Assert.Equal(4, Play.Count(start, "tagged TeamA BotA"));
-			Assert.Equal(3, Play.Count(start, "tagged TeamB BotB"));
+			// A fresh device plays on the team its new LobbyPlayer takes: TeamA on a tie.
+			Assert.Contains("tagged TeamA Player(Clone)", start);
+			Assert.Equal(3, Play.Count(start, "tagged TeamA BotA"));
+			Assert.Equal(4, Play.Count(start, "tagged TeamB BotB"));
 			p.Do("wait 5");
 			Assert.NotEqual(start.Split("BotA(Clone) at ")[1].Split(' ')[0], p.Do("show").Split("BotA(Clone) at ")[1].Split(' ')[0]);
 			p.Do("wait 7");

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -43,17 +44,36 @@ namespace Tests
 			p.NoException();
 		}
 
+		static int Hp(string screen) { return int.Parse(Regex.Match(screen, "HpLabel: (\\d+)").Groups[1].Value); }
+
 		[Fact]
 		public void Z2_Zombies_ComeAtTheTeamAPlayerAndSwing()
 		{
 			Play p = Solo();
-			p.Do("wait 12");
-			string screen = p.Do("show");
-			Assert.Matches("NormalZombie\\(Clone\\) at \\(-[2-3]\\.[0-9]+, -?[0-2]\\.", screen);
-			Assert.Contains("sound Swing", p.Log);
-			Assert.DoesNotContain("text HpLabel: 100", screen);
+			// A step right, so the zombie's push does not carry the player into the exit.
+			p.Do("axis Horizontal 1", "axis Vertical 1", "wait 0.35", "axis Vertical -1", "wait 0.35", "axis Vertical 0", "axis Horizontal 0");
+			string screen = p.Do("wait 11", "show");
 			// It stands against the player, not on his centre.
-			Assert.True(Play.Distance(Play.Positions(screen, "NormalZombie\\(Clone\\)")[0], Play.Positions(screen, "TeamA Player\\(Clone\\)")[0]) > 0.9f);
+			float apart = Play.Distance(Play.Positions(screen, "NormalZombie\\(Clone\\)")[0], Play.Positions(screen, "TeamA Player\\(Clone\\)")[0]);
+			Assert.InRange(apart, 0.9f, 1.6f);
+			Assert.Contains("sound Swing", p.Log);
+			Assert.True(Hp(screen) < 100);
+			// The arm stays for the next swing, which hurts again.
+			Assert.True(Hp(p.Do("wait 3", "show")) < Hp(screen));
+			p.NoException();
+		}
+
+		[Fact]
+		public void Z2_TwoDevices_EveryZombieComes()
+		{
+			Play p = MatchTests.Match();
+			p.Do("wait 11");
+			foreach (int device in new[] { 1, 2 })
+			{
+				var zombies = Play.Positions(p.Do("device " + device, "show"), "NormalZombie\\(Clone\\)");
+				Assert.Equal(2, zombies.Length);
+				Assert.All(zombies, z => Assert.True(z.y < 7));
+			}
 			p.NoException();
 		}
 
@@ -67,6 +87,13 @@ namespace Tests
 			Assert.Contains("tagged DeadBody", screen);
 			Assert.DoesNotContain("tagged Zombie", screen);
 			p.NoException();
+			// A grenade kill counts for the thrower too.
+			Play thrown = Solo();
+			thrown.Do("tap ChangeWeapon", "wait 0.1", "tap ChangeWeapon", "wait 0.1", "tap ChangeWeapon", "wait 6.3", "tap Attack", "wait 1.5");
+			string blast = thrown.Do("show");
+			Assert.Contains("tagged DeadBody", blast);
+			Assert.Contains("text KillLabel(Clone): Kill!", blast);
+			thrown.NoException();
 		}
 
 		[Fact]
@@ -104,6 +131,19 @@ namespace Tests
 			p.Do("wait 2.5");
 			Assert.Contains("[LostHospital1 ground]", p.Do("show"));
 			Assert.Contains("[LostHospital1 ground]", p.Do("device 2", "show"));
+			// Device 2 takes both to the last exit: each shows the round end, then the result.
+			foreach (string area in new[] { "[LostHospital2 ground]", "slider RoundSlider" })
+			{
+				MatchTests.Pick(p, 2);
+				p.Do("wait 0.8");
+				Walk(p, -3);
+				p.Do("wait 2.5");
+				Assert.Contains(area, p.Do("device 1", "show"));
+				Assert.Contains(area, p.Do("device 2", "show"));
+			}
+			p.Do("wait 14");
+			Assert.Contains("scene MultiResult", p.Do("device 1", "show"));
+			Assert.Contains("scene MultiResult", p.Do("device 2", "show"));
 			p.NoException();
 		}
 	}
