@@ -60,8 +60,9 @@ namespace Tests
 		{
 			string screen = Do("show");
 			var mine = Positions(screen, me);
+			if (mine.Length == 0) return;
 			var targets = Positions(screen, target).OrderBy(t => Distance(mine[0], t)).ToArray();
-			if (mine.Length == 0 || targets.Length == 0) return;
+			if (targets.Length == 0) return;
 			double turn = Math.Atan2(mine[0].x - targets[0].x, targets[0].y - mine[0].y) * 180 / Math.PI
 				- int.Parse(Regex.Match(screen, me + " at [^\\n]* angle (\\d+)").Groups[1].Value);
 			turn = (turn % 360 + 540) % 360 - 180;
