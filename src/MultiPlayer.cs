@@ -466,6 +466,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 
 	[PunRPC]
 	public void GranadeShoot(string ar_User){
+		m_Anim = GetComponent<Animator> ();
 		m_Anim.Play ("BomThrow" , 0, 0f);
 
 		// Runs on every client, so each copy's grenade count drops in step with the owner's.

@@ -85,6 +85,13 @@ namespace Tests
 			Assert.Contains("[2] ad banner Top shown", p.Log);
 			Assert.DoesNotContain("has no receiver", p.Do("wait 2"));
 			p.NoException();
+			// A grenade as the first attack of a life blasts on Bob's device too, where his HP is kept.
+			Play thrown = Match("pick GameRule 1");
+			thrown.Do("device 1", "hold RotateRight", "wait 0.6", "release RotateRight", "tap ChangeWeapon", "wait 0.1",
+				"tap ChangeWeapon", "wait 0.1", "tap ChangeWeapon", "wait 0.2", "tap Attack", "wait 1.5");
+			Assert.Contains("text KillLabel(Clone): Kill!", thrown.Do("show"));
+			Assert.Contains("tagged DeadBody DeadBody(Clone) at (3.0", thrown.Do("device 2", "show"));
+			thrown.NoException();
 		}
 	
 		[Fact]
