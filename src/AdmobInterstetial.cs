@@ -13,13 +13,13 @@ public class AdmobInterstetial : MonoBehaviour {
 		// Create an empty ad request.
 		GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		
+		// Shows once loading has finished, which comes after LoadAd returns.
+		interstitial.OnAdLoaded += delegate {
+			interstitial.Show();
+		};
+
 		// Load the interstitial with the request.
 		interstitial.LoadAd(request);
-
-		// Shows only if loading has finished by this check. Nothing shows it later.
-		if (interstitial.IsLoaded()) {
-			interstitial.Show();
-		}
 	}
 
 }

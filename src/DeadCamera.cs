@@ -62,6 +62,8 @@ public class DeadCamera : MonoBehaviour {
     public void SearchBot()
     {
         // Captures the tagged objects at call time. Later spawns appear only after another call.
+        // The index starts over with the new lists.
+        i = 0;
         TeamAtagObjs = GameObject.FindGameObjectsWithTag("TeamA");
         TeamBtagObjs = GameObject.FindGameObjectsWithTag("TeamB");
     }

@@ -108,7 +108,7 @@ public class EnemyAI : MonoBehaviour
         else if (Time.time > RoutineSecond)
         {
             Moveroutin();
-            RoutineSecond += 5;
+            RoutineSecond = (int)Time.time + 5;
         }
 
 

@@ -172,11 +172,11 @@ public class GameMain : MonoBehaviour {
 	}
 
 	public void Move(float move, float movey){//移動処理
-		// Single-axis input is zeroed, so only diagonal input moves the player. move is rescaled
-		// before movey uses it, so the two divisors differ.
-		if(move != 0 && movey != 0){
-			move = move / Mathf.Sqrt(Mathf.Abs(move) + Mathf.Abs(movey));
-			movey = movey / Mathf.Sqrt(Mathf.Abs(move) + Mathf.Abs(movey));
+		// Both axes are divided by the root of their summed magnitudes, taken before either changes.
+		if(move != 0 || movey != 0){
+			float divisor = Mathf.Sqrt(Mathf.Abs(move) + Mathf.Abs(movey));
+			move = move / divisor;
+			movey = movey / divisor;
 		}else{
 			move = 0;
 			movey = 0;
@@ -216,12 +216,12 @@ public class GameMain : MonoBehaviour {
 			BonusWeaponMode = true;
 			HaveWeaponScript.SetBonusWeapon();
 			WeaponImageScript.SetBonusWeaponImage();
-			m_Anim.SetBool("MainWeaponMode", BonusWeaponMode);
+			m_Anim.SetBool("BonusWeaponMode", BonusWeaponMode);
 
 			// Spaces leave room for the grenade icon beside the count.
 			BulletsLabel.text = "       " + BonusWeaponBullets;
 		}else if(BonusWeaponMode || BonusWeaponBullets == 0){
-			if(BonusWeaponBullets == 0){
+			if(ArmWeaponMode){
 				ArmWeaponMode = false;
 				m_Anim.SetBool("ArmWeaponMode", ArmWeaponMode);
 			}else{
@@ -418,7 +418,7 @@ public class GameMain : MonoBehaviour {
 			BasicMainWeaponBullets = 100;
 			MainWeaponAttackTime = 0.05f;
 			MainWeaponAnim = "AK47PUSH";
-			MainWeaponSound = L96Sound;
+			MainWeaponSound = M249Sound;
 			MainWeaponDamage = 6;
 			MainWeaponDelay = 1.2f;
 			WalkSpeed = 5.5f;

@@ -49,20 +49,21 @@ public class MultiDeadCamera : MonoBehaviour {
 	}
 	/// <summary>
 	/// Cycles through every TeamA object, then every TeamB object, then back. i resets after the
-	/// last of each team.
+	/// last of each team. A team with nobody in it is passed over.
 	/// </summary>
 	public void ChangeTarget() {
 		if(TargetIsTeamA){
 		TargetObj = tagobjsA [i];
 			if(MaxPlA == i+1){
-				TargetIsTeamA = false;
+				TargetIsTeamA = MaxPlB == 0;
 				i=0;//すべての人を見たのでリセット
 				return;
 			}
 		}else{
+			if(MaxPlB == 0) return;
 			TargetObj = tagobjsB [i];
 			if(MaxPlB == i+1){
-				TargetIsTeamA = true;
+				TargetIsTeamA = MaxPlA > 0;
 				i=0;//すべての人を見たのでリセット
 				return;
 			}

@@ -31,8 +31,8 @@ public class MultiHpBarCtrl : Photon.MonoBehaviour {
 		
 		FinishUI = GameObject.Find("FinishUI");
 
-		// The HUD is looked up a second later, and only by the owner; Damage before then would hit
-		// a null _slider.
+		// The HUD is looked up a second later, and only by the owner; Damage before then looks it
+		// up itself.
 		if(photonView.isMine)Invoke("SetStart",1f);
 		GameDataScript = GameObject.Find("GameMain").GetComponent<MultiGameData>();
 	}
@@ -48,6 +48,7 @@ public class MultiHpBarCtrl : Photon.MonoBehaviour {
 	public void Damage(float damage){
 		// Only the owner applies damage, so HP changes only on one client.
 		if(photonView.isMine){
+			if(!_slider) SetStart();
 			plHP -= damage;	// ăăŞă˘ăżăă§ĺ¤ć˘
 			_slider.value = plHP;				// HPăŽč¨çŽ
 			HpText.text = plHP+" ";

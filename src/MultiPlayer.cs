@@ -235,11 +235,11 @@ public class MultiPlayer : Photon.MonoBehaviour {
 
 	public void Move(float move , float movey){
 		
-		// Example: move=1, movey=1 gives move = 1/sqrt(2) ≈ 0.707, then movey = 1/sqrt(0.707+1) ≈
-		// 0.765, because the second line uses the already reduced move.
-		if (move != 0 && movey != 0) {
-			move /= Mathf.Sqrt ( Mathf.Abs(move) + Mathf.Abs(movey) );
-			movey /= Mathf.Sqrt ( Mathf.Abs(move) + Mathf.Abs(movey) );
+		// Example: move=1, movey=1 gives both 1/sqrt(2) ≈ 0.707; move=1 alone stays 1.
+		if (move != 0 || movey != 0) {
+			float divisor = Mathf.Sqrt ( Mathf.Abs(move) + Mathf.Abs(movey) );
+			move /= divisor;
+			movey /= divisor;
 		} else {
 			move = 0;
 			movey = 0;
@@ -329,7 +329,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 			
 			// This branch is reached from bonus mode, or from arm mode when no grenades remain.
 			// This check decides which flag to clear.
-			if (BonusWeaponBullets == 0) {
+			if (ArmWeaponMode) {
 				ArmWeaponMode = false;
 			} else {
 				BonusWeaponMode = false;
@@ -563,7 +563,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 		} else if (ar_TypeMainWeapon == "UMP") {
 			returnAudio = UMPSound;
 		}else if (ar_TypeMainWeapon == "M249") {
-			returnAudio = L96Sound;
+			returnAudio = M249Sound;
 		}
 
 		return returnAudio;
@@ -624,7 +624,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 			BasicMainWeaponBullets = 100;
 			MainWeaponAttackTime = 0.05f;
 			MainWeaponAnim = "AK47PUSH";
-			MainWeaponSound = L96Sound;
+			MainWeaponSound = M249Sound;
 			MainWeaponDamage = 6;
 			MainWeaponDelay = 1.2f;
 			WalkSpeed = 5.5f;

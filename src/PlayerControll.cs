@@ -65,20 +65,19 @@ public class PlayerControll : MonoBehaviour {
         nowTime += Time.deltaTime;
         var x = CrossPlatformInputManager.GetAxis("Horizontal");
         var y = CrossPlatformInputManager.GetAxis("Vertical");
-        // The player moves only when both axes are nonzero; purely horizontal or vertical input
-        // stops it.
-        if(x != 0 && y != 0){
-            // Each axis is divided by the root of the summed magnitudes, and y uses the already
-            // scaled x. For x = y = 1, x becomes 1/√2 ≈ 0.707, then y = 1/√1.707 ≈ 0.765.
-            x = x / Mathf.Sqrt(Mathf.Abs(x)+Mathf.Abs(y));
-            y = y / Mathf.Sqrt(Mathf.Abs(x)+Mathf.Abs(y));
+        // The player stops only when both axes are zero.
+        if(x != 0 || y != 0){
+            // Each axis is divided by the root of the summed magnitudes, taken before either
+            // changes. For x = y = 1, both become 1/√2 ≈ 0.707.
+            var divisor = Mathf.Sqrt(Mathf.Abs(x)+Mathf.Abs(y));
+            x = x / divisor;
+            y = y / divisor;
             Move(x, y);
         }else{
             Move(0.0f, 0.0f);
         }
         
-        // Scaled values when both axes are set, raw ones otherwise; LowBodyControll reads this for
-        // the walk animation and footsteps.
+        // The scaled values; LowBodyControll reads this for the walk animation and footsteps.
         LegSpeed = Mathf.Abs(x) + Mathf.Abs(y);
         
         if(Attackpush){

@@ -61,6 +61,7 @@ public class PregnantZombie : Photon.MonoBehaviour {
 					}
 					if(isAttacking){
 						photonView.RPC("Attack",PhotonTargets.All);
+						isAttacking = false;
 					}
 					nowTime = 0;
 				}

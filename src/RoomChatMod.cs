@@ -59,9 +59,10 @@ public class RoomChatMod : Photon.MonoBehaviour
         item.GetComponent<Text>().color = Color.yellow;
         Destroy(item, 15);
     }
-    void OnLeftRoom()
+    // The one who left is out of the room, so each device that stays writes the line itself.
+    void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
     {
-        photonView.RPC("LeaveRommRPC", PhotonTargets.All, PhotonNetwork.playerName);
+        LeaveRommRPC(otherPlayer.name);
     }
     [PunRPC]
     public void LeaveRommRPC(string ar_Player)

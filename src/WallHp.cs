@@ -34,6 +34,8 @@ public class WallHp : Photon.MonoBehaviour
             // lower levels retire.
             room.customProperties["ZombieSpawnStatus"] = SetZombieStatus;
             room.SetCustomProperties(room.customProperties);
+            // Destroy waits for the end of the frame; turned off now, the wall is out of the scan.
+            gameObject.SetActive(false);
             Destroy(this.gameObject);
             AstarPath.active.Scan();
         }

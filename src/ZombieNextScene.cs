@@ -32,16 +32,16 @@ public class ZombieNextScene : Photon.MonoBehaviour
             m_slider.value += Time.deltaTime;
             if (m_slider.value == m_slider.maxValue)
             {
-                // Only the master client writes the new area and resets the team counters, so the
-                // properties are written once.
+                // Only the master client writes the new area, resets the team counters and moves
+                // everyone, so the properties are written and the area loaded once.
                 if (PhotonNetwork.isMasterClient)
                 {
                     room.customProperties["ZombieScene"] = ZombieScene;
                     room.customProperties["TeamA"] = 0;
                     room.customProperties["TeamB"] = 0;
                     room.SetCustomProperties(room.customProperties);
+                    photonView.RPC("NextSceneRPC", PhotonTargets.All);
                 }
-                photonView.RPC("NextSceneRPC", PhotonTargets.All);
             }
         }
         else

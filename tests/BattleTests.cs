@@ -57,6 +57,8 @@ namespace Tests
 			Assert.Contains("text BulletsLabel: Bullets:25", p.Do("show"));
 			p.Do("wait 0.8", "axis Horizontal 1", "axis Vertical 1", "wait 0.3", "axis Horizontal 0", "axis Vertical 0");
 			Assert.Matches("Player at \\(-[12]\\.[0-9]+, [1-2]\\.", p.Do("show"));
+			// One axis alone moves the player too.
+			Assert.True(p.StickMoves("TeamA Player", "Horizontal") > 1);
 			p.Do("click GameMain AttackButtonDown", "wait 0.5", "click GameMain AttackButtonUp");
 			Assert.Contains("text BulletsLabel: Bullets:20", p.Do("show"));
 			Assert.Equal(5, Play.Count(p.Log, "sound UMP"));
@@ -127,7 +129,9 @@ namespace Tests
 		public void P5_EarlierController_PistolKnifeAK47()
 		{
 			var p = new Play();
-			p.Do("device 1", "load Practice", "click Player AttackButtonDown", "wait 1", "click Player AttackButtonUp");
+			p.Do("device 1", "load Practice");
+			Assert.True(p.StickMoves("TeamA Player", "Vertical") > 1);
+			p.Do("click Player AttackButtonDown", "wait 1", "click Player AttackButtonUp");
 			string fired = p.Do("show");
 			Assert.Contains("text BulletsLabel: Bullets:20", fired);
 			Assert.Contains("text AK47: [AK47 held]", fired);

@@ -84,7 +84,18 @@ namespace Tests
 			Assert.Contains("slider RoundSlider", bob);
 			Assert.Contains("[2] ad banner Top shown", p.Log);
 			Assert.DoesNotContain("has no receiver", p.Do("wait 2"));
+			// With his own team empty, stepping on passes over it.
+			p.Do("click ChangeTarget ChangeTarget", "click ChangeTarget ChangeTarget");
 			p.NoException();
+			// Bob steps into Alice's fire as he spawns: a hit within his first second counts too.
+			Play early = OnlineTests.Room("pick GameRule 1");
+			early.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5");
+			Pick(early, 1);
+			early.Do("wait 0.8", "hold RotateRight", "wait 0.6", "release RotateRight", "hold Attack");
+			Pick(early, 2);
+			early.Do("wait 1.2");
+			Assert.Contains("tagged DeadBody", early.Do("device 2", "show"));
+			early.NoException();
 			// A grenade as the first attack of a life blasts on Bob's device too, where his HP is kept.
 			Play thrown = Match("pick GameRule 1");
 			thrown.Do("device 1", "hold RotateRight", "wait 0.6", "release RotateRight", "tap ChangeWeapon", "wait 0.1",
@@ -104,6 +115,7 @@ namespace Tests
 			string moved = p.Do("show");
 			Assert.Matches("tagged TeamA Player\\(Clone\\) at \\(-0\\.[0-9]+, [2-3]\\.[0-9]+\\) angle 30", moved);
 			Assert.Contains("sound Foot", p.Log);
+			Assert.True(p.StickMoves("TeamA Player\\(Clone\\)", "Vertical") > 1);
 			string fired = p.Do("hold Attack", "wait 4.5", "release Attack", "show");
 			Assert.Contains("text BulletsLabel: Bullets:0", fired);
 			Assert.Equal(30, Play.Count(fired, "sound AK47"));

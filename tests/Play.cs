@@ -72,6 +72,14 @@ namespace Tests
 			else Do("hold " + side, wait, "release " + side);
 		}
 
+		/// <summary>Pushes the stick along one axis alone for 0.3 s; returns how far the object matched by me went.</summary>
+		public float StickMoves(string me, string axis)
+		{
+			var from = Positions(Do("show"), me)[0];
+			Do("axis " + axis + " 1", "wait 0.3", "axis " + axis + " 0");
+			return Distance(from, Positions(Do("show"), me)[0]);
+		}
+
 		public static int Count(string text, string pattern) { return Regex.Matches(text, pattern).Count; }
 	}
 }

@@ -36,7 +36,8 @@ namespace GoogleMobileAds.Api
 	{
 		bool loaded;
 		public InterstitialAd(string adUnitId) { }
-		public void LoadAd(AdRequest request) { loaded = true; }
+		public event System.EventHandler<System.EventArgs> OnAdLoaded;
+		public void LoadAd(AdRequest request) { loaded = true; OnAdLoaded?.Invoke(this, System.EventArgs.Empty); }
 		public bool IsLoaded() { return loaded; }
 		public void Show() { Engine.Log("ad interstitial shown"); }
 		public void Destroy() { loaded = false; }

@@ -12,6 +12,7 @@ public enum PhotonTargets { All, Others, MasterClient }
 public class TypedLobby { }
 [System.AttributeUsage(System.AttributeTargets.Method)] public class PunRPC : System.Attribute { }
 public class PhotonMessageInfo { }
+public class PhotonPlayer { public string name; }
 
 public class PhotonStream
 {
@@ -126,9 +127,9 @@ public static class PhotonNetwork
 
 	public static bool LeaveRoom()
 	{
-		Engine.Broadcast("OnLeftRoom");
 		if (!offline) { CleanUpInstantiated(); client?.LeaveRoom(true); }
 		room = null;
+		Engine.Broadcast("OnLeftRoom");
 		return true;
 	}
 
@@ -230,7 +231,7 @@ public static class PhotonNetwork
 			case "playerJoined": Engine.Broadcast("OnPhotonPlayerConnected"); break;
 			case "playerLeft":
 				foreach (PhotonView v in views.Values.Where(v => v.ownerActor == (int)m[1]).ToArray()) Object.Destroy(v.gameObject);
-				Engine.Broadcast("OnPhotonPlayerDisconnected");
+				Engine.Broadcast("OnPhotonPlayerDisconnected", new PhotonPlayer { name = (string)m[2] });
 				break;
 			case "inst":
 				GameObject prefab = (GameObject)Resources.Load((string)m[1]);
