@@ -60,6 +60,10 @@ namespace Tests
 			Assert.True(Hp(screen) < 100);
 			// The arm stays for the next swing, which hurts again.
 			Assert.True(Hp(p.Do("wait 3", "show")) < Hp(screen));
+			// Outrun with the knife, it cries for a full swing and no longer swings from afar.
+			p.Do("tap ChangeWeapon", "wait 0.1", "tap ChangeWeapon", "axis Horizontal -1", "wait 20", "axis Horizontal 0");
+			Assert.Contains("sound Cry", p.Log);
+			Assert.DoesNotMatch("sound Cry\\s+\\[1\\] sound Swing", p.Log);
 			p.NoException();
 		}
 
@@ -127,8 +131,13 @@ namespace Tests
 			p.Do("wait 6.5", "device 2", "hold Attack", "wait 3", "release Attack");
 			Assert.Contains("text KillLabel(Clone): Kill!", p.Do("show"));
 			Assert.DoesNotContain("KillLabel", p.Do("device 1", "show"));
+			int before = p.Log.Length;
 			Walk(p, -3);
 			p.Do("wait 2.5");
+			// Each device loads the next area once: its remaining-player panel starts once.
+			string exit = p.Log.Substring(before);
+			Assert.Equal(1, Play.Count(exit, "\\[1\\] SetTeamA"));
+			Assert.Equal(1, Play.Count(exit, "\\[2\\] SetTeamA"));
 			Assert.Contains("[LostHospital1 ground]", p.Do("show"));
 			Assert.Contains("[LostHospital1 ground]", p.Do("device 2", "show"));
 			// Device 2 takes both to the last exit: each shows the round end, then the result.
