@@ -211,6 +211,13 @@ namespace Tests
 			Assert.Contains("tagged MainCamera DeadCamera at (0.00, 0.00)", dead);
 			p.Do("click ChangeTarget ChangeTarget", "click ChangeTarget ChangeTarget", "wait 3");
 			Assert.Matches("DeadCamera at \\(-[2-5]\\.[0-9]+, [1-3]\\.", p.Do("show"));
+			// Alice steps on once more, comes back, and falls again after Carol has gone: her new
+			// list is shorter than the step she had reached.
+			p.Do("click ChangeTarget ChangeTarget", "wait 5", "device 3", "load Menu", "wait 0.5", "device 2");
+			p.Aim("TeamB PlayerB\\(Clone\\)", "TeamA Player\\(Clone\\)");
+			p.Do("hold Attack", "wait 2", "release Attack", "wait 0.2", "device 1");
+			Assert.Contains("tagged DeadBody DeadBody(Clone) at (-3.02, 0.15)", p.Do("show"));
+			p.Do("click ChangeTarget ChangeTarget");
 			p.NoException();
 		}
 
