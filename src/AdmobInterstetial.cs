@@ -13,9 +13,11 @@ public class AdmobInterstetial : MonoBehaviour {
 		// Create an empty ad request.
 		GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		
-		// Shows once loading has finished, which comes after LoadAd returns.
+		// Shows once loading has finished; the SDK loads in the background.
 		interstitial.OnAdLoaded += delegate {
-			interstitial.Show();
+			if (interstitial.IsLoaded()) {
+				interstitial.Show();
+			}
 		};
 
 		// Load the interstitial with the request.
