@@ -10,11 +10,18 @@ namespace Tests
 				"click Nife NifeButton", "click Granade GranadeButton");
 		}
 
-		/// <summary>Alice (TeamA) and Bob (TeamB) in a started match, weapons picked, controls on.</summary>
-		internal static Play Match(params string[] settings)
+		/// <summary>Alice (TeamA) and Bob (TeamB) in a started match, on the weapon picker.</summary>
+		static Play Started(params string[] settings)
 		{
 			Play p = OnlineTests.Room(settings);
 			p.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5");
+			return p;
+		}
+
+		/// <summary>Alice (TeamA) and Bob (TeamB) in a started match, weapons picked, controls on.</summary>
+		internal static Play Match(params string[] settings)
+		{
+			Play p = Started(settings);
 			Pick(p, 1);
 			Pick(p, 2);
 			p.Do("wait 1.2");
@@ -49,8 +56,8 @@ namespace Tests
 		[Fact]
 		public void G2_WeaponsAndSpawn_OnTheLobbyTeam()
 		{
-			Play p = OnlineTests.Room("pick GameRule 1");
-			p.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5", "device 2", "click M4A1 M4A1Button");
+			Play p = Started("pick GameRule 1");
+			p.Do("device 2", "click M4A1 M4A1Button");
 			Assert.Contains("no active object L96", p.Do("click L96 L96Button"));
 			Assert.Contains("button ColtPython", p.Do("show"));
 			p.Do("click ColtPython ColtPythonButton", "click CombatKnife CombatKnifeButton", "click Granade GranadeButton", "wait 0.2");
@@ -88,8 +95,7 @@ namespace Tests
 			p.Do("click ChangeTarget ChangeTarget", "click ChangeTarget ChangeTarget");
 			p.NoException();
 			// Bob steps into Alice's fire as he spawns: a hit within his first second counts too.
-			Play early = OnlineTests.Room("pick GameRule 1");
-			early.Do("wait 4", "device 1", "click StartButton CountReady", "wait 3.5");
+			Play early = Started("pick GameRule 1");
 			Pick(early, 1);
 			early.Do("wait 0.8", "hold RotateRight", "wait 0.6", "release RotateRight", "hold Attack");
 			Pick(early, 2);
