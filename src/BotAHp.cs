@@ -27,7 +27,7 @@ public class BotAHp : MonoBehaviour {
             if(User == "Player"){
                 GODScript.PlayerKillBot();
             }
-            DeadBodyObj = Instantiate(DeadBody) as GameObject;
+            DeadBodyObj = Instantiate(DeadBody);
             DeadBodyObj.transform.position = transform.position;
             DeadBodyObj.transform.rotation = transform.rotation;
         }

@@ -18,7 +18,7 @@ public class BotBHp : MonoBehaviour {
             // position and rotation.
             Destroy(gameObject);
             GODScript.TeamBDEAD("Bot");
-            DeadBodyObj = Instantiate(DeadBody) as GameObject;
+            DeadBodyObj = Instantiate(DeadBody);
             DeadBodyObj.transform.position = transform.position;
             DeadBodyObj.transform.rotation = transform.rotation;
         }

@@ -26,7 +26,7 @@ public class ExperiencePoint : MonoBehaviour {
 			Level++;
 		}
 		LvLabel.text = "" + Level;
-		ExperienceBar.value = (float)Experience / ((float)Level * (float)Level * (float)50);
+		ExperienceBar.value = (float)Experience / (Level * Level * 50);
 		
 		Invoke("GetExperience",1f);
 	}
@@ -47,7 +47,7 @@ public class ExperiencePoint : MonoBehaviour {
 				GetComponent<AudioSource>().PlayOneShot(LevelUpSe);
 			}
 			
-			ExperienceBar.value = (float)Experience / ((float)Level * (float)Level * (float)50);
+			ExperienceBar.value = (float)Experience / (Level * Level * 50);
 			
 			// Stops and saves once FullExperience reaches TargetExperience.
 			if (FullExperience >= TargetExperience) {

@@ -89,13 +89,13 @@ public class GOD : MonoBehaviour {
 	public void SetStage(){
 		// Any StageNum other than 0, 1 or 2 falls through to Stage3.
 		if(StageNum == 0){
-			Stage = Instantiate(Stage0)as GameObject;
+			Stage = Instantiate(Stage0);
 		}else if(StageNum == 1){
-			Stage = Instantiate(Stage1)as GameObject;
+			Stage = Instantiate(Stage1);
 		}else if(StageNum == 2){
-			Stage = Instantiate(Stage2)as GameObject;
+			Stage = Instantiate(Stage2);
 		}else{
-			Stage = Instantiate (Stage3)as GameObject;
+			Stage = Instantiate (Stage3);
 		}
 	}
 		
@@ -206,7 +206,7 @@ public class GOD : MonoBehaviour {
 
 
 		for(i = 0; i < PlayerNum + PlateA; i++){
-			BotA = Instantiate (TeamABot)as GameObject;
+			BotA = Instantiate (TeamABot);
 			// Bot i uses spawn point i, so PlayerNum must not exceed the number of spawn points
 			// placed in the stage.
 			Vector2 Respawn = GameObject.Find("A (" + i + ")").transform.position;
@@ -215,7 +215,7 @@ public class GOD : MonoBehaviour {
 		}
 
 		for(i = 0; i < PlayerNum + PlateB; i++){
-			BotB = Instantiate (TeamBBot)as GameObject;
+			BotB = Instantiate (TeamBBot);
 			Vector2 Respawn = GameObject.Find("B (" + i + ")").transform.position;
 			BotB.transform.position = Respawn;
 			BotB.name = "BotB" + i;
@@ -228,7 +228,7 @@ public class GOD : MonoBehaviour {
 	/// </summary>
 	IEnumerator GenerateBotA(int num){
 		yield return new WaitForSeconds (7);
-		BotA = Instantiate (TeamABot)as GameObject;
+		BotA = Instantiate (TeamABot);
 		Vector2 Respawn = GameObject.Find("A (" + num + ")").transform.position;
 		BotA.transform.position = Respawn;
 		BotA.name = "BotA" + num;
@@ -237,7 +237,7 @@ public class GOD : MonoBehaviour {
 
 	IEnumerator GenerateBotB(int num){
 		yield return new WaitForSeconds (7);
-		BotB = Instantiate (TeamBBot)as GameObject;
+		BotB = Instantiate (TeamBBot);
 		Vector2 Respawn = GameObject.Find("B (" + num + ")").transform.position;
 		BotB.transform.position = Respawn;
 		BotB.name = "BotB" + num;
@@ -323,7 +323,7 @@ public class GOD : MonoBehaviour {
 	}
 		
 	public void PlayerKillBot(){
-		GameObject instance = Instantiate(KillLabel) as GameObject;
+		GameObject instance = Instantiate(KillLabel);
 		instance.transform.SetParent (FinishUI.transform, false);
 		PlayerKillCount++;
 	}

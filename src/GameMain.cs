@@ -310,7 +310,7 @@ public class GameMain : MonoBehaviour {
 	}
 
 	public void NifeSwing(){//ナイフ攻撃の処理
-		GameObject Nife = Instantiate(NifeRange)as GameObject;
+		GameObject Nife = Instantiate(NifeRange);
 		NifeScript = Nife.GetComponent<global::Nife>();
 		//味方と敵との判定の際に必要。味方に当たるか敵に当たるかの判定に使う
 		if(Myteam == "TeamA"){
@@ -330,7 +330,7 @@ public class GameMain : MonoBehaviour {
 		// Decremented here, so throwing while at 0 goes negative; AttackWeapon checks for > 0
 		// before calling.
 		BonusWeaponBullets--;
-		GameObject instance = Instantiate(Granade)as GameObject;
+		GameObject instance = Instantiate(Granade);
 		GranadeScript = instance.GetComponent<Granade>();
 		GranadeScript.User = "Player";
 		instance.transform.position = SpawnArea.transform.position;
@@ -349,7 +349,7 @@ public class GameMain : MonoBehaviour {
 	}
 
 	public void Shoot(int ar_Damage){//メイン武器Attack
-		GameObject instance = Instantiate(Bullet)as GameObject;
+		GameObject instance = Instantiate(Bullet);
 		if(Myteam == "TeamA"){
 			instance.layer = LayerMask.NameToLayer ("TeamABullets");
 		}else{
@@ -557,7 +557,7 @@ public class GameMain : MonoBehaviour {
 	}
 
 	public void EnableReloadSlider(){
-		GameObject instance = Instantiate(ReloadSlider) as GameObject;
+		GameObject instance = Instantiate(ReloadSlider);
 		instance.transform.SetParent (UI.transform, false);
 		instance.GetComponent<ReloadSlider>().time = ReloadTime ;
 	}

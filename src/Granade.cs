@@ -30,14 +30,14 @@ public class Granade : MonoBehaviour {
 	}
 
 	void bomAttack(){
-		GranadeEffectObj = Instantiate(GranadeEffect)as GameObject;
+		GranadeEffectObj = Instantiate(GranadeEffect);
 		GranadeEffectObj.transform.position = transform.position;
 		// Moves the effect 1 unit toward the camera so it draws above the ground.
 		GranadeEffectObj.transform.position -= new Vector3(0, 0, 1);
 		Destroy(GranadeEffectObj, 1f); //オブジェクトを1秒後に削除
 
 
-		GranadeMarkObj = Instantiate(GranadeMark)as GameObject;
+		GranadeMarkObj = Instantiate(GranadeMark);
 		GranadeMarkObj.transform.position = transform.position;
 
 		Collider2D[] cols = Physics2D.OverlapCircleAll(transform.position, 5);

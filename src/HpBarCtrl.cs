@@ -48,7 +48,7 @@ public class HpBarCtrl : MonoBehaviour {
             Admob.ShowAd();
             AdmobBottom.ShowAd();
             DeadCamera.SetActive(true);
-            DeadBodyObj = Instantiate(DeadBody) as GameObject;
+            DeadBodyObj = Instantiate(DeadBody);
             DeadBodyObj.transform.position = transform.position;
             DeadBodyObj.transform.rotation = transform.rotation;
             // The reload screen is shown only in DeathM mode.

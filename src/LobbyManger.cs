@@ -45,7 +45,7 @@ public class LobbyManger : Photon.MonoBehaviour {
 			Destroy(d);
 		}
 		//---部屋のMAX------
-		Maxpl = (int)room.maxPlayers / 2;
+		Maxpl = room.maxPlayers / 2;
 		
 		// SetMyObj runs 0.2 s later. It counts teams and looks for its own object among
 		// LobbyPlayer objects.
@@ -83,7 +83,7 @@ public class LobbyManger : Photon.MonoBehaviour {
 		}
 		GameObject[]tagobjsLobby = GameObject.FindGameObjectsWithTag("LobbyPlayer") ;
 		foreach (GameObject lobbyObj in tagobjsLobby) {
-			GameObject mlist = Instantiate(PlayerInfo) as GameObject;
+			GameObject mlist = Instantiate(PlayerInfo);
 			PlayerInfoScript = mlist.GetComponent<PlayerInfo>();
 			
 			LobbyPlayerScript = lobbyObj.GetComponent<LobbyPlayer>();

@@ -18,7 +18,7 @@ public class MultiBullets : Photon.MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 			//---エフェクトをプレファブから召喚---
-			BulletEffectObj = (GameObject)Instantiate(BulletEffect);
+			BulletEffectObj = Instantiate(BulletEffect);
 			//ターゲットとなる座標変数をオブジェクトに入れ突撃！
 			BulletEffectObj.transform.position = transform.position;
 			//---向いている方向が内容にする---
@@ -38,10 +38,10 @@ public class MultiBullets : Photon.MonoBehaviour {
 				TargetObj = col.gameObject;
 				if(col.gameObject.tag == "BrokableObjects"){
 					//---エフェクトをプレファブから召喚---
-					BloodEffect = (GameObject)Instantiate(Dust);
+					BloodEffect = Instantiate(Dust);
 				}else{
 					//---エフェクトをプレファブから召喚---
-					BloodEffect = (GameObject)Instantiate(Blood);
+					BloodEffect = Instantiate(Blood);
 				}
 				//ターゲットとなる座標変数をオブジェクトに入れ突撃！
 				BloodEffect.transform.position = transform.position;

@@ -40,7 +40,7 @@ public class MultiResult : Photon.MonoBehaviour {
 			// Picks the current highest kill count. Its score is set to -1 below so the next pass
 			// finds the next-highest, which gives a descending order. Ties go to the lowest index.
 			key = getGCMkey(KillScore);
-            GameObject newObj = (GameObject)Instantiate (RankInUser);
+            GameObject newObj = Instantiate (RankInUser);
 			RankingUser rankingUserScript = newObj.GetComponent<RankingUser>();
 			rankingUserScript.Rank.text = (i+1)+"";
 			rankingUserScript.UserName.text = PlayerName[key];

@@ -85,7 +85,7 @@ public class MultiWeaponImage : MonoBehaviour {
 		}else{
 			Destroy (CloneBonusWeaponImage);
 		}
-		CloneMainWeaponImage = (GameObject)Instantiate (MainWeaponImage);
+		CloneMainWeaponImage = Instantiate (MainWeaponImage);
 		CloneMainWeaponImage.transform.SetParent (transform, false);
 	}
 
@@ -94,19 +94,19 @@ public class MultiWeaponImage : MonoBehaviour {
 	/// main, sub, arm, bonus.
 	/// </summary>
 	public void SetSubWeaponImage(){
-		CloneSubWeaponImage = (GameObject)Instantiate (SubWeaponImage);
+		CloneSubWeaponImage = Instantiate (SubWeaponImage);
 		CloneSubWeaponImage.transform.SetParent (transform, false);
 		Destroy (CloneMainWeaponImage);
 	}
 
 	public void SetArmWeaponImage(){
-		CloneArmWeaponImage = (GameObject)Instantiate (ArmWeaponImage);
+		CloneArmWeaponImage = Instantiate (ArmWeaponImage);
 		CloneArmWeaponImage.transform.SetParent (transform, false);
 		Destroy (CloneSubWeaponImage);
 	}
 
 	public void SetBonusWeaponImage(){
-		CloneBonusWeaponImage = (GameObject)Instantiate (BonusWeaponImage);
+		CloneBonusWeaponImage = Instantiate (BonusWeaponImage);
 		CloneBonusWeaponImage.transform.SetParent (transform, false);
 		Destroy (CloneArmWeaponImage);
 	}

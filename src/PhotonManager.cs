@@ -215,7 +215,7 @@ public class PhotonManager : Photon.MonoBehaviour {
 		} else {
 			GameObject newObj = null;
 			foreach(RoomInfo room in PhotonNetwork.GetRoomList()) {
-				newObj = (GameObject)Instantiate (RoomButton);
+				newObj = Instantiate (RoomButton);
 				//各RoomButtonContentの子として実体化
 				newObj.transform.SetParent (RoomButtonContent.transform, false);
 				//生成したボタンに部屋名と人数を表示
@@ -265,7 +265,7 @@ public class PhotonManager : Photon.MonoBehaviour {
 		ro.customRoomProperties = rule;
 		ro.customRoomPropertiesForLobby = new[]{"GameRule", "HowGame", "TeamAPoint" , "TeamBPoint" , "StageName" , "TeamA" ,"TeamB","Status","ZombieScene","ZombieSpawnStatus","offlineMode"};
 		//ルーム作成
-		PhotonNetwork.CreateRoom(" "+room, ro, (TypedLobby)null);
+		PhotonNetwork.CreateRoom(" "+room, ro, null);
 	}
 
 	//ルーム作成失敗

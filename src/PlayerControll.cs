@@ -232,7 +232,7 @@ public class PlayerControll : MonoBehaviour {
     public void NifeSwing(){
 
         GameObject BulletInst;
-        BulletInst = Instantiate(NifeRange) as GameObject;
+        BulletInst = Instantiate(NifeRange);
         NifeScript = BulletInst.GetComponent<Nife>();
         // Any Myteam other than TeamA, empty included, gets the TeamB bullet layer.
         if(Myteam == "TeamA"){
@@ -252,7 +252,7 @@ public class PlayerControll : MonoBehaviour {
     public void Shoot(int ar_add){
 
         GameObject BulletInst;
-        BulletInst = Instantiate(Bullet) as GameObject;
+        BulletInst = Instantiate(Bullet);
         BulletScript = BulletInst.GetComponent<Bullets>();
         if(Myteam == "TeamA"){
             BulletInst.layer = LayerMask.NameToLayer("TeamABullets");

@@ -120,28 +120,28 @@ public class WeaponImage : MonoBehaviour {
 			Destroy(CloneBonusWeaponImage);
 		}
 
-		CloneMainWeaponImage = Instantiate(MainWeaponImage) as GameObject;
+		CloneMainWeaponImage = Instantiate(MainWeaponImage);
 		// false keeps the prefab's local layout instead of its world position.
 		CloneMainWeaponImage.transform.SetParent(transform,false);
 	}
 
 	public void SetSubWeaponImage()
 	{
-		CloneSubWeaponImage = Instantiate(SubWeaponImage) as GameObject;
+		CloneSubWeaponImage = Instantiate(SubWeaponImage);
 		CloneSubWeaponImage.transform.SetParent(transform,false);
 		Destroy(CloneMainWeaponImage);
 	}
 
 	public void SetArmWeaponImage()
 	{
-		CloneArmWeaponImage = Instantiate(ArmWeaponImage) as GameObject;
+		CloneArmWeaponImage = Instantiate(ArmWeaponImage);
 		CloneArmWeaponImage.transform.SetParent(transform,false);
 		Destroy(CloneSubWeaponImage);
 	}
 
 	public void SetBonusWeaponImage()
 	{
-		CloneBonusWeaponImage = Instantiate(BonusWeaponImage) as GameObject;
+		CloneBonusWeaponImage = Instantiate(BonusWeaponImage);
 		CloneBonusWeaponImage.transform.SetParent(transform,false);
 		Destroy(CloneArmWeaponImage);
 	}

@@ -67,7 +67,7 @@ public class ZombieHP : Photon.MonoBehaviour
         // points.
         if (ar_User == PhotonNetwork.playerName)
         {
-            KillLabelObj = Instantiate(KillLabel) as GameObject;
+            KillLabelObj = Instantiate(KillLabel);
             KillLabelObj.transform.SetParent(FinishUI.transform, false);
             GameDataScript.KillCount();
             if (!isNormal)
