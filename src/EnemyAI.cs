@@ -233,8 +233,8 @@ public class EnemyAI : MonoBehaviour
 
     public void LookTarget()
     {
-        float X = AILerpScript.target.gameObject.transform.position.x - transform.position.x;
-        float Y = AILerpScript.target.gameObject.transform.position.y - transform.position.y;
+        float X = AILerpScript.target.position.x - transform.position.x;
+        float Y = AILerpScript.target.position.y - transform.position.y;
 
         float angle = Mathf.Atan2(X,Y);
 

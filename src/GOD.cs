@@ -128,12 +128,10 @@ public class GOD : MonoBehaviour {
 		// Indices up to PlayerNum - 1, the highest that CreateBot gives the full team.
 		for(i = 0; i < PlayerNum; i++){
 			if(GameObject.Find("BotA" + i)){
-				GameObject DestroyBOT = GameObject.Find("BotA" + i);
-				Destroy(DestroyBOT);
+				Destroy(GameObject.Find("BotA" + i));
 			}
 			if(GameObject.Find("BotB" + i)){
-				GameObject DestroyBOT = GameObject.Find("BotB" + i);
-				Destroy(DestroyBOT);
+				Destroy(GameObject.Find("BotB" + i));
 			}
 		}
 	}

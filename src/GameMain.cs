@@ -311,7 +311,7 @@ public class GameMain : MonoBehaviour {
 
 	public void NifeSwing(){//ナイフ攻撃の処理
 		GameObject Nife = Instantiate(NifeRange);
-		NifeScript = Nife.GetComponent<global::Nife>();
+		NifeScript = Nife.GetComponent<Nife>();
 		//味方と敵との判定の際に必要。味方に当たるか敵に当たるかの判定に使う
 		if(Myteam == "TeamA"){
 			Nife.layer = LayerMask.NameToLayer ("TeamABullets");

@@ -40,7 +40,7 @@ public class MultiHpBarCtrl : Photon.MonoBehaviour {
 	void SetStart () {
 		_slider = GameObject.Find("HpBar").GetComponent<Slider> ();
 		_slider.value=plHP;	// HPăŽä¸éĺ¤ďź
-		HpText = GameObject.Find("HpLabel").gameObject.GetComponent<Text>();
+		HpText = GameObject.Find("HpLabel").GetComponent<Text>();
 		HpText.text = plHP+" ";
 	}
 	

@@ -254,15 +254,13 @@ public class MultiPlayer : Photon.MonoBehaviour {
 	public void ReloadBullets(){
 
 		if (MainWeaponMode) {
-			AudioSource audio = GetComponent<AudioSource>();
-			audio.PlayOneShot(ReloadSound);
+			GetComponent<AudioSource>().PlayOneShot(ReloadSound);
 
 			MainWeaponBullets = BasicMainWeaponBullets;
 
 			BulletsLabel.text = "Bullets:" + MainWeaponBullets;
 		} else if (SubWeaponMode) {
-			AudioSource audio = GetComponent<AudioSource>();
-			audio.PlayOneShot(ReloadSound);
+			GetComponent<AudioSource>().PlayOneShot(ReloadSound);
 
 			SubWeaponBullets = BasicSubWeaponBullets;
 
@@ -291,8 +289,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 
 			EnableReloadSlider ();
 
-			AudioSource audio = GetComponent<AudioSource>();
-			audio.PlayOneShot(ReloadFirstSound);
+			GetComponent<AudioSource>().PlayOneShot(ReloadFirstSound);
 		}
 	}
 
@@ -405,8 +402,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 		}
 
 		if (MainWeaponBullets == 0) {
-			AudioSource audio = GetComponent<AudioSource>();
-			audio.PlayOneShot(JamSound);
+			GetComponent<AudioSource>().PlayOneShot(JamSound);
 		} else {
 			// Damage, team and weapon types travel in the RPC. Each client then spawns its own
 			// bullet and picks the sound from the sender's weapon types.
@@ -427,8 +423,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 		m_Anim.Play ("SubWeaponPush" , 0, 0f);
 
 		if (SubWeaponBullets == 0) {
-			AudioSource audio = GetComponent<AudioSource>();
-			audio.PlayOneShot(JamSound);
+			GetComponent<AudioSource>().PlayOneShot(JamSound);
 		} else {
 			photonView.RPC ("Shoot", PhotonTargets.All , SubWeaponDamage , Myteam , PhotonNetwork.playerName , TypeMainWeapon , TypeSubWeapon , MainWeaponMode);
 			SubWeaponBullets--;
@@ -440,8 +435,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 
 		m_Anim = GetComponent<Animator> ();
 		m_Anim.Play ("Nife" , 0, 0f);
-		AudioSource audio = GetComponent<AudioSource>();
-		audio.PlayOneShot(NifeSound);
+		GetComponent<AudioSource>().PlayOneShot(NifeSound);
 
 		GameObject NewNifeSwing = Instantiate (this.NifeRange);
 
@@ -510,8 +504,7 @@ public class MultiPlayer : Photon.MonoBehaviour {
 			PlayWeaponAudio = getSubWeaponAudio (ar_TypeSubWeapon);
 		}
 
-		AudioSource audio = GetComponent<AudioSource>();
-		audio.PlayOneShot(PlayWeaponAudio);
+		GetComponent<AudioSource>().PlayOneShot(PlayWeaponAudio);
 
 		GameObject NewBullet = Instantiate (Bullet);
 

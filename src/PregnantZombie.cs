@@ -123,8 +123,8 @@ public class PregnantZombie : Photon.MonoBehaviour {
 	{
 		// If the target shares an x or y coordinate, velocity is zero. Example: X=4, Y=4 gives
 		// X=4/sqrt(8)=1.41, then Y=4/sqrt(1.41+4)=1.72.
-		float X = TargetObj.gameObject.transform.position.x - gameObject.transform.position.x; 
-		float Y = TargetObj.gameObject.transform.position.y - gameObject.transform.position.y;
+		float X = TargetObj.transform.position.x - gameObject.transform.position.x; 
+		float Y = TargetObj.transform.position.y - gameObject.transform.position.y;
 		if (X != 0 && Y != 0) {
 			X = X / Mathf.Sqrt (Mathf.Abs (X) + Mathf.Abs (Y));
 			Y = Y / Mathf.Sqrt (Mathf.Abs (X) + Mathf.Abs (Y));
@@ -148,8 +148,8 @@ public class PregnantZombie : Photon.MonoBehaviour {
 	/*---------------------------*/
 	public void LookTarget ()
 	{
-		float deltaX = TargetObj.gameObject.transform.position.x - gameObject.transform.position.x;
-		float deltaY = TargetObj.gameObject.transform.position.y - gameObject.transform.position.y;
+		float deltaX = TargetObj.transform.position.x - gameObject.transform.position.x;
+		float deltaY = TargetObj.transform.position.y - gameObject.transform.position.y;
 		// The angle is measured from the +y axis and negated to match z rotation, then moved into
 		// 0–360 like localEulerAngles.z. A target straight to the right gives 270.
 		float rad = Mathf.Atan2 (deltaX, deltaY);
