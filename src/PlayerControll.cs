@@ -270,7 +270,7 @@ public class PlayerControll : MonoBehaviour {
 
         // Atan2 with x first measures the SpawnArea offset clockwise from +Y.
         float angle = Mathf.Atan2(distX, distY);
-        float angleD = angle*(180/Mathf.PI) + ar_add;
+        float angleD = angle*Mathf.Rad2Deg + ar_add;
         BulletInst.transform.Rotate(0.0f, 0.0f, -angleD + 180);
 
         // SpawnArea directly above gives angle 0, angleD 90 and force (0, BulletSpeed); directly
