@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnemyLowBody : MonoBehaviour {
 
-    AILerp temp;
+    AILerp AILerpScript;
     private Animator m_Anim;
     public AudioClip FootSound;
     public GameObject obj;
@@ -19,9 +19,9 @@ public class EnemyLowBody : MonoBehaviour {
 	void Update () {
         nowTime += Time.deltaTime;
         // AILerp speed drives the leg animation. Above 1, a footstep plays at most every 0.3 s.
-        temp = obj.GetComponent<AILerp>();
-        m_Anim.SetFloat("Speed", temp.speed);
-        if(temp.speed > 1 && nowTime > timeTrigger)
+        AILerpScript = obj.GetComponent<AILerp>();
+        m_Anim.SetFloat("Speed", AILerpScript.speed);
+        if(AILerpScript.speed > 1 && nowTime > timeTrigger)
         {
             GetComponent<AudioSource>().PlayOneShot(FootSound);
             nowTime = 0;

@@ -341,10 +341,10 @@ public class GameMain : MonoBehaviour {
 		// player toward the muzzle. Example: muzzle straight up gives 0 rad, 90 degrees, force (0,
 		// speed).
 		float spwanRadian =  Mathf.Atan2(spwanPx,spwanPy);
-		float spwanRagree = spwanRadian * Mathf.Rad2Deg + 90;
-		instance.transform.Rotate (0,0,-spwanRagree + 180);
-		force.x = Mathf.Cos (Mathf.Deg2Rad * (spwanRagree)) * GranadeSpeed * -1; 	//どれくらいの速度で弾を飛ばすか
-		force.y = Mathf.Sin(Mathf.Deg2Rad * (spwanRagree)) * GranadeSpeed;
+		float spwanDegree = spwanRadian * Mathf.Rad2Deg + 90;
+		instance.transform.Rotate (0,0,-spwanDegree + 180);
+		force.x = Mathf.Cos (Mathf.Deg2Rad * (spwanDegree)) * GranadeSpeed * -1; 	//どれくらいの速度で弾を飛ばすか
+		force.y = Mathf.Sin(Mathf.Deg2Rad * (spwanDegree)) * GranadeSpeed;
 		instance.GetComponent<Rigidbody2D>().AddForce(force);
 	}
 
@@ -365,10 +365,10 @@ public class GameMain : MonoBehaviour {
 		float spwanPx = SpawnArea.transform.position.x - PlayerObj.transform.position.x;
 		float spwanPy = SpawnArea.transform.position.y - PlayerObj.transform.position.y;
 		float spwanRadian =  Mathf.Atan2(spwanPx,spwanPy);
-		float spwanRagree = spwanRadian * Mathf.Rad2Deg + 90;
-		instance.transform.Rotate (0,0,-spwanRagree + 180);
-		force.x = Mathf.Cos (Mathf.Deg2Rad * (spwanRagree)) * BulletSpeed * -1; 	//どれくらいの速度で弾を飛ばすか
-		force.y = Mathf.Sin(Mathf.Deg2Rad * (spwanRagree)) * BulletSpeed;
+		float spwanDegree = spwanRadian * Mathf.Rad2Deg + 90;
+		instance.transform.Rotate (0,0,-spwanDegree + 180);
+		force.x = Mathf.Cos (Mathf.Deg2Rad * (spwanDegree)) * BulletSpeed * -1; 	//どれくらいの速度で弾を飛ばすか
+		force.y = Mathf.Sin(Mathf.Deg2Rad * (spwanDegree)) * BulletSpeed;
 		instance.GetComponent<Rigidbody2D>().AddForce(force);
 	}
 

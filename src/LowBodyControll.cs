@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class LowBodyControll : MonoBehaviour {
-    GameMain temp;
+    GameMain GameMainScript;
     Animator m_Anim;
     public AudioClip FootSound;
     public GameObject GameMainObj;
@@ -17,11 +17,11 @@ public class LowBodyControll : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         nowTime += Time.deltaTime;
-        temp = GameMainObj.GetComponent<GameMain>();
-        m_Anim.SetFloat("Speed", Mathf.Abs(temp.LegSpeed));
+        GameMainScript = GameMainObj.GetComponent<GameMain>();
+        m_Anim.SetFloat("Speed", Mathf.Abs(GameMainScript.LegSpeed));
         // Footsteps sound at most every 0.3 s while moving faster than 0.5; nowTime keeps counting
         // while standing, so the first step after a stop sounds at once.
-        if(Mathf.Abs(temp.LegSpeed) > 0.5 && nowTime > timeTrigger){
+        if(Mathf.Abs(GameMainScript.LegSpeed) > 0.5 && nowTime > timeTrigger){
             GetComponent<AudioSource>().PlayOneShot(FootSound);
             nowTime = 0.0f;
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MultiLowBodyControll : Photon.MonoBehaviour {
 
-	MultiPlayer temp;
+	MultiPlayer MultiPlayerScript;
 	Animator m_Anim;
 
 	public AudioClip FootSound;
@@ -21,10 +21,10 @@ public class MultiLowBodyControll : Photon.MonoBehaviour {
 
 	void Update(){
 		nowTime += Time.deltaTime;
-		temp = MPlayer.GetComponent<MultiPlayer>(); 
+		MultiPlayerScript = MPlayer.GetComponent<MultiPlayer>(); 
 		// LegSpeed over 0.5 gives at most one step every 0.25 seconds; timeTrigger is not used
 		// here.
-		if (temp.LegSpeed > 0.5 && nowTime > 0.25) {
+		if (MultiPlayerScript.LegSpeed > 0.5 && nowTime > 0.25) {
 			photonView.RPC("SetFootAudio",PhotonTargets.All);
 			nowTime=0f;
 		}

@@ -341,11 +341,11 @@ public class MultiPlayer : Photon.MonoBehaviour {
 		}
 
 		// Sets the animator flags on this client only; it sends no RPC.
-		ChangeAnimRPC(this.ArmWeaponMode , this.SubWeaponMode , this.BonusWeaponMode , this.MainWeaponMode);
+		ChangeAnim(this.ArmWeaponMode , this.SubWeaponMode , this.BonusWeaponMode , this.MainWeaponMode);
 
 	}
 
-	private void ChangeAnimRPC(bool ar_ArmWeaponMode , bool ar_SubWeaponMode , bool ar_BonusWeaponMode , bool ar_MainWeaponMode){
+	private void ChangeAnim(bool ar_ArmWeaponMode , bool ar_SubWeaponMode , bool ar_BonusWeaponMode , bool ar_MainWeaponMode){
 				
 		m_Anim.SetBool ("ArmWeaponMode", ar_ArmWeaponMode);
 		m_Anim.SetBool ("BonusWeaponMode", ar_BonusWeaponMode);

@@ -29,7 +29,7 @@ public class MultiReload : Photon.MonoBehaviour {
 
 	private Room room;
 
-	private float temp = 0;
+	private float progress = 0;
 
 	// Use this for initialization
 	void Start () {
@@ -38,7 +38,7 @@ public class MultiReload : Photon.MonoBehaviour {
 
 
 		if (GameRule == "ZombieS") {
-			// temp grows by a fixed step each frame, so the length depends on frame rate. At 30
+			// progress grows by a fixed step each frame, so the length depends on frame rate. At 30
 			// fps, a step of 0.005 fills in 200 frames (about 6.7 s) and a step of 0.0025 in about
 			// 13.3 s.
 			plusTime = 0.0025f;
@@ -50,16 +50,16 @@ public class MultiReload : Photon.MonoBehaviour {
 
 	void Update () {
 
-		// temp is zero only on the first frame after activation, so the winner is judged once per
-		// showing.
-		if (temp == 0 && GameRule != "ZombieS") {
+		// progress is zero only on the first frame after activation, so the winner is judged once
+		// per showing.
+		if (progress == 0 && GameRule != "ZombieS") {
 			JudgeWin ();
 		}
 
-		temp += plusTime;
+		progress += plusTime;
 
-		if (temp > 1) {
-			temp = 0;
+		if (progress > 1) {
+			progress = 0;
 
 			TeamAWinLabel.SetActive (false);
 			TeamBWinLabel.SetActive (false);
@@ -77,11 +77,11 @@ public class MultiReload : Photon.MonoBehaviour {
 				}
 			}
 
-			// Deactivating stops Update. A later activation starts again from temp 0.
+			// Deactivating stops Update. A later activation starts again from progress 0.
 			gameObject.SetActive(false);
 		}
 
-		_slider.value = temp;
+		_slider.value = progress;
 	}
 
 

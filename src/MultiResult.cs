@@ -39,7 +39,7 @@ public class MultiResult : Photon.MonoBehaviour {
 		while (i < PlayerNum) {
 			// Picks the current highest kill count. Its score is set to -1 below so the next pass
 			// finds the next-highest, which gives a descending order. Ties go to the lowest index.
-			key = getGCMkey(KillScore);
+			key = getMaxKey(KillScore);
             GameObject newObj = Instantiate (RankInUser);
 			RankingUser rankingUserScript = newObj.GetComponent<RankingUser>();
 			rankingUserScript.Rank.text = (i+1)+"";
@@ -88,17 +88,17 @@ public class MultiResult : Photon.MonoBehaviour {
 		}
 	}
 
-	int getGCMkey(int[] ar_Array){
-		int GCM;
-		int GCMKey = 0;
-		GCM = ar_Array[0];
+	int getMaxKey(int[] ar_Array){
+		int Max;
+		int MaxKey = 0;
+		Max = ar_Array[0];
 		// Scans only the first PlayerNum entries. Unused slots are not considered.
 		for (int i = 1; i < PlayerNum; i ++){
-			if(GCM < ar_Array[i]){
-				GCM = ar_Array[i];
-				GCMKey = i;
+			if(Max < ar_Array[i]){
+				Max = ar_Array[i];
+				MaxKey = i;
 			}
 		}
-		return GCMKey;
+		return MaxKey;
 	} 
 }

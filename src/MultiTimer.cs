@@ -14,7 +14,7 @@ public class MultiTimer : Photon.MonoBehaviour {
 	private int Second;
 	private int GoalMinute;
 	private int NowSeconds;
-	private int temp;
+	private int SyncCount;
 	private string outputMinute;
 	private string outputSecond;
 	private int SyncTime = 10;
@@ -38,10 +38,10 @@ public class MultiTimer : Photon.MonoBehaviour {
 			NowSeconds --;
 			SecondTrigger ++;
 		} 
-		// temp is incremented after each send, which shifts the modulus so the same whole second
-		// does not fire an RPC on every frame.
-		if ((((int)time + temp) % SyncTime) == 0 && PhotonNetwork.isMasterClient) {
-			temp++;
+		// SyncCount is incremented after each send, which shifts the modulus so the same whole
+		// second does not fire an RPC on every frame.
+		if ((((int)time + SyncCount) % SyncTime) == 0 && PhotonNetwork.isMasterClient) {
+			SyncCount++;
 			photonView.RPC("SyncTimer",PhotonTargets.All,NowSeconds);
 		}
 		outputMinute = (NowSeconds / 60).ToString ("00");

@@ -231,19 +231,19 @@ public class PlayerControll : MonoBehaviour {
     /// </summary>
     public void NifeSwing(){
 
-        GameObject BulletInst;
-        BulletInst = Instantiate(NifeRange);
-        NifeScript = BulletInst.GetComponent<Nife>();
+        GameObject NifeInst;
+        NifeInst = Instantiate(NifeRange);
+        NifeScript = NifeInst.GetComponent<Nife>();
         // Any Myteam other than TeamA, empty included, gets the TeamB bullet layer.
         if(Myteam == "TeamA"){
-            BulletInst.layer = LayerMask.NameToLayer("TeamABullets");
+            NifeInst.layer = LayerMask.NameToLayer("TeamABullets");
         }else{
-            BulletInst.layer = LayerMask.NameToLayer("TeamBBullets");
+            NifeInst.layer = LayerMask.NameToLayer("TeamBBullets");
         }
         NifeScript.User = "Player";
         NifeScript.targetTeam = targetTeam;
         NifeScript.Myteam = Myteam;
-        BulletInst.transform.position = SpawnArea.transform.position;
+        NifeInst.transform.position = SpawnArea.transform.position;
     }
 
     /// <summary>
@@ -264,7 +264,7 @@ public class PlayerControll : MonoBehaviour {
         BulletScript.Myteam = Myteam;
         BulletInst.transform.position = SpawnArea.transform.position;
 
-        Vector2 dist;
+        Vector2 force;
         float distX = SpawnArea.transform.position.x - transform.position.x;
         float distY = SpawnArea.transform.position.y - transform.position.y;
 
@@ -275,11 +275,11 @@ public class PlayerControll : MonoBehaviour {
 
         // SpawnArea directly above gives angle 0, angleD 90 and force (0, BulletSpeed); directly
         // to the right gives angleD 180 and force (BulletSpeed, 0).
-        dist.x = Mathf.Cos(Mathf.Deg2Rad * angleD) * BulletSpeed * -1;
-        dist.y = Mathf.Sin(Mathf.Deg2Rad * angleD) * BulletSpeed;
+        force.x = Mathf.Cos(Mathf.Deg2Rad * angleD) * BulletSpeed * -1;
+        force.y = Mathf.Sin(Mathf.Deg2Rad * angleD) * BulletSpeed;
         // The default force mode acts for one physics step, so the bullet's speed also depends on
         // its mass.
-        BulletInst.GetComponent<Rigidbody2D>().AddForce(dist);
+        BulletInst.GetComponent<Rigidbody2D>().AddForce(force);
     }
 
     /// <summary>

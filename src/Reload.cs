@@ -9,7 +9,7 @@ public class Reload : MonoBehaviour {
     Slider _slider;
     GOD GODScript;
     GameMain GameMainScript;
-    float temp;
+    float progress;
 
 	// Use this for initialization
 	void Start () {
@@ -22,15 +22,15 @@ public class Reload : MonoBehaviour {
 	void Update () {
         // A fixed step per frame, not per second: the bar fills in about 200 frames, about 3.3 s
         // at 60 fps.
-        temp += 0.005f;
-        if(temp > 1.0f){
+        progress += 0.005f;
+        if(progress > 1.0f){
             // Reset before hiding, so the next time the screen opens the bar starts empty.
-            temp = 0.0f;
+            progress = 0.0f;
             GODScript.ReloadGame();
             WeaponSelectButton.SetActive(true);
             ReloadSlider.SetActive(false);
         }
-        _slider.value = temp;
+        _slider.value = progress;
 	}
 
     /// <summary>
