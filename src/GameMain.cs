@@ -177,9 +177,6 @@ public class GameMain : MonoBehaviour {
 			float divisor = Mathf.Sqrt(Mathf.Abs(move) + Mathf.Abs(movey));
 			move = move / divisor;
 			movey = movey / divisor;
-		}else{
-			move = 0;
-			movey = 0;
 		}
 		m_Rigidbody2D.velocity = new Vector2(move * WalkSpeed, movey * WalkSpeed);//移動する
 	}

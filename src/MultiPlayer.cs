@@ -240,9 +240,6 @@ public class MultiPlayer : Photon.MonoBehaviour {
 			float divisor = Mathf.Sqrt ( Mathf.Abs(move) + Mathf.Abs(movey) );
 			move /= divisor;
 			movey /= divisor;
-		} else {
-			move = 0;
-			movey = 0;
 		}
 
 		m_Rigidbody2D.velocity = new Vector2 (move * WalkSpeed, movey * WalkSpeed);

@@ -72,10 +72,8 @@ public class PlayerControll : MonoBehaviour {
             var divisor = Mathf.Sqrt(Mathf.Abs(x)+Mathf.Abs(y));
             x = x / divisor;
             y = y / divisor;
-            Move(x, y);
-        }else{
-            Move(0.0f, 0.0f);
         }
+        Move(x, y);
         
         // The scaled values; LowBodyControll reads this for the walk animation and footsteps.
         LegSpeed = Mathf.Abs(x) + Mathf.Abs(y);
