@@ -219,6 +219,7 @@ public class MultiGameData : Photon.MonoBehaviour {
 				room.customProperties["TeamAPoint"]=0;
 				room.customProperties["TeamBPoint"]=0;
 				room.customProperties["ZombieScene"] = 0;
+				room.customProperties["ZombieSpawnStatus"] = 0;
 				room.SetCustomProperties(room.customProperties);
 				photonView.RPC("LoadResultRPC",PhotonTargets.All);
 			}

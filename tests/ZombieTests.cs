@@ -145,6 +145,13 @@ namespace Tests
 			{
 				MatchTests.Pick(p, 2);
 				p.Do("wait 0.8");
+				// In the last area, device 2 holds its zone on the way to the exit.
+				if (area == "slider RoundSlider")
+				{
+					Walk(p, 3);
+					p.Do("wait 2.2");
+					Walk(p, -3);
+				}
 				Walk(p, -3);
 				p.Do("wait 2.5");
 				Assert.Contains(area, p.Do("device 1", "show"));
@@ -153,6 +160,10 @@ namespace Tests
 			p.Do("wait 14");
 			Assert.Contains("scene MultiResult", p.Do("device 1", "show"));
 			Assert.Contains("scene MultiResult", p.Do("device 2", "show"));
+			// Back in the Lobby, the master starts again: area 0 opens with its zone.
+			p.Do("wait 12", "device 1", "click StartButton CountReady", "wait 3.5");
+			MatchTests.Pick(p, 1);
+			Assert.Contains("slider ZombieGimicSlider", p.Do("wait 1", "show"));
 			p.NoException();
 		}
 	}
